@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OpenCloseMenus : MonoBehaviour {
+
+	CanvasGroup canvasRaycast;
+
+	// Use this for initialization
+	void Start () {
+	
+		canvasRaycast = gameObject.GetComponent<CanvasGroup>();
+
+	}
+	
+	public void lancerAnim (bool toto)
+	{
+		if (toto) {
+			GetComponent<Animation> ().Play ("AnimMenusDeroulants");
+
+		} else {
+			GetComponent<Animation> ().Play ("AnimMenusDeroulantsReverse");
+		}
+
+		if (canvasRaycast != null) 
+		{
+			canvasRaycast.blocksRaycasts = toto;
+		}
+
+	}
+}

@@ -1,0 +1,210 @@
+using UnityEngine;
+
+public class notifierAnimPanneaux : MonoBehaviour
+{
+
+	public void lancerAnim(bool toto){
+
+		if(!toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion1-off");
+					}else{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion1-off");
+		}
+
+
+		}
+
+	public void lancerAnimAutres(bool toto){
+
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion2-on");
+		}else{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-on");
+		}
+
+
+	}
+
+	public void lancerAnimOff(bool toto)
+	{
+		if(toto)
+		{
+				gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-1-off");
+		}else
+		{
+				gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion-1-off");
+		}
+	}
+
+	public void masquerEtape2(bool toto)
+	{
+
+		gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-retour");
+
+		gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-masquer");
+
+		if(!toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-retour");
+					}else{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-masquer");
+		}
+		}
+
+	public void lancerAnimOff2(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-2-off");
+		}else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion-2-off");
+		}
+	}
+
+	public void lancerAnim3(bool toto){
+
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion3-on");
+		}else{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion3-on");
+		}
+
+
+	}
+
+	public void ouvrirPanneau11(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP1-1");
+		}
+
+	}
+
+	public void ouvrirPanneau12(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-2");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP1-2");
+		}
+		
+	}
+
+	public void ouvrirPanneau13(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-3");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP1-3");
+		}
+		
+	}
+
+	public void ouvrirPanneau21(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP2-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP2-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau31(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP3-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau41(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP4-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP4-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau51(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP5-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP5-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau61(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP6-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP6-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau71(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP7-1");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP7-1");
+		}
+		
+	}
+
+	public void ouvrirPanneau33(bool toto)
+	{
+		if(toto)
+		{
+			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-3");
+		}
+		else
+		{
+			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP3-3");
+		}
+		
+	}
+
+
+}
