@@ -13,7 +13,7 @@ public class savePHP : MonoBehaviour {
 	public GameObject AlerteSave;
 	public GameObject AlerteSaveEtQuit;
 	public Toggle toggleBNouveau;
-	private string url = "https://arenalux.example/";
+	public string url = "https://arenalux.example/";
 	private string urlEnvoyee;
 	WWWForm form;
 	JSONObject j = new JSONObject(JSONObject.Type.OBJECT);

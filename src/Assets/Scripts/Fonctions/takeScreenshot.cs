@@ -13,7 +13,7 @@ public class takeScreenshot : MonoBehaviour {
 	public GameObject panneauWait;
 	public int resWidth = 1920;
 	public int resHeight = 1200;
-	string screenShotURL = "http://upload.example/upload_file.php";
+	public string screenShotURL = "http://upload.example/upload_file.php";
 
 
 	// Use this for initialization

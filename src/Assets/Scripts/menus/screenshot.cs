@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class screenshot : MonoBehaviour {
 
 
-	public CaptureAndSave gestionScreenshot;
+	public CaptureAndSave.CaptureAndSave gestionScreenshot;
 
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class pisteokentreeA : MonoBehaviour
+public class piste : MonoBehaviour
 {
     public GameObject PisteNO;
 	public GameObject PisteHAUT;	
@@ -28,8 +28,8 @@ public class pisteokentreeA : MonoBehaviour
 	public GameObject PlateForme;
 	public GameObject Terrain;
 	
-	public int longueurTerrain = 2400;
-	public int largeurTerrain = 1500;
+	public static int longueurTerrain = 2400;
+	public static int largeurTerrain = 1500;
 	public int nbCouloirs = 2;
 	public int largeurCouloirs = 70;
 	public int securiteAutourPiste = 100;
@@ -46,6 +46,12 @@ public class pisteokentreeA : MonoBehaviour
 
 	protected GameObject pistei;
 	protected GameObject lignei;
+
+	public static int RayonPisteInfo;
+	public bool PFLibre;
+	public bool QuartOuDemi;
+	public int nbCouloirsPrec;
+	public int largeurTerrainVraie;
 
     // Use this for initialization
     void Start ()
@@ -93,6 +99,7 @@ public class pisteokentreeA : MonoBehaviour
 				positionX = ((longueurPF - largeurPF) / 2);
 				positionZ = ((largeurPF / 2)-(securiteAutourPiste) - (largeurCouloirs / 2) - (i * largeurCouloirs));
 				rayonPiste = ((largeurPF / 2)-(securiteAutourPiste) - (largeurCouloirs / 2) - (i * largeurCouloirs));
+				if (i == 0) RayonPisteInfo = (int)rayonPiste + largeurCouloirs / 2;
 				
 				// piste haut
 				string nomHaut = "pisteHAUT" + i;
@@ -251,6 +258,7 @@ public class pisteokentreeA : MonoBehaviour
 				positionZ = ((largeurPF/2)-(securiteAutourPiste) - (largeurCouloirs / 2) - (i * largeurCouloirs));
 				positionZAngle = (largeurPF - (longueurPF - longueurTerrain)) / 2;
 				rayonPiste = (((longueurPF - longueurTerrain) /2) - (largeurCouloirs / 2) - (securiteAutourPiste) - (i * largeurCouloirs));
+				if (i == 0) RayonPisteInfo = (int)rayonPiste + largeurCouloirs / 2;
 
                 // piste haut
                 string nomHaut = "pisteHAUT" + i;
@@ -426,6 +434,54 @@ public class pisteokentreeA : MonoBehaviour
 
 	}
 	
+	public void changerLongueurTerrain(int longueur)
+	{
+		longueurPF = longueur;
+		construirePiste();
+	}
+
+	public void changerLargeurTerrain(int largeur, int largeurReelle)
+	{
+		largeurPF = largeur;
+		largeurTerrainVraie = largeurReelle;
+		construirePiste();
+	}
+
+	// longueur minimale (en m, comme "ValueLongueur") pour que les buts brésiliens tiennent entre les angles
+	public float checkLongueurMinButBr(int angleType)
+	{
+		if (!Global.bButBresilienGauche && !Global.bButBresilienDroite)
+		{
+			return 0;
+		}
+		int dernierAngle = angleType > 0 ? 4 : 0;
+		for (int longueurArrondie = 100; ; longueurArrondie += 50)
+		{
+			// cases de palissade.majLigne : case25 est l'impair >= (nbCases-1)/4, case75 son symétrique
+			int nbCases = longueurArrondie * 4 / 100 + 1;
+			int case25 = (int)Mathf.Ceil((nbCases - 1) / 4f);
+			if (case25 % 2 == 0)
+			{
+				case25++;
+			}
+			int case75 = nbCases - case25 + 1;
+			int demiGauche = Global.largeurButBresilienGauche == 200 ? 4 : 2;
+			int demiDroite = Global.largeurButBresilienDroite == 200 ? 4 : 2;
+			bool bGauche = !Global.bButBresilienGauche || intervalleValide(case25 - demiGauche - (1 + dernierAngle));
+			bool bDroite = !Global.bButBresilienDroite || intervalleValide(nbCases - dernierAngle - (case75 + demiDroite));
+			if (bGauche && bDroite && case75 - demiDroite > case25 + demiGauche)
+			{
+				return longueurArrondie / 100f + 2f + (angleType == 2 ? 0.2f : 0f);
+			}
+		}
+	}
+
+	// palissade.remplirIntervalles : deux poteaux se touchent ou laissent au moins une grille de 1m
+	private bool intervalleValide(int nbCases)
+	{
+		return nbCases == 0 || nbCases >= 4;
+	}
+
 	public void ChoixLargeurCouloir()
 	{
 		changeCouloirs(largeurCouloirs);

@@ -1,0 +1,3 @@
+//produits du devis (Global.listeProduitsDevis)
+public class containerProduitsDevis {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//gazon : garde sa couche quand Global.ChangeLayers change celle de ses parents
+public class pelouse : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//repere les grilles et poteaux d'une ligne (grille.setListesGrilles)
+public class grillesPoteaux : MonoBehaviour {
+}
