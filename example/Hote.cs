@@ -239,6 +239,7 @@ public class Hote
 			parties.Add((tab[i] ?? "·") + (j - i > 1 ? "×" + (j - i) : string.Empty));
 			i = j;
 		}
+		if (parties.Count > 24) parties = parties.Take(24).Append("…").ToList();
 		return "[" + string.Join(", ", parties) + "]";
 	}
 }
