@@ -332,7 +332,7 @@ namespace UnityEngine.StandIn
 				Image();
 				n++;
 			}
-			while ((routines.Count > 0 || aDetruire.Count > 0 || niveauDemande >= 0) && n < maxImages);
+			while ((routines.Count > 0 || aDetruire.Count > 0 || niveauDemande >= 0 || scripts.Exists(s => !s.demarre && s.isActiveAndEnabled)) && n < maxImages);
 			return n;
 		}
 
