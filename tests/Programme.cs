@@ -56,6 +56,14 @@ public sealed class Programme : IDisposable
 		Assert.True(i < 0, i < 0 ? null : s.Substring(i, Math.Min(1500, s.Length - i)));
 	}
 
+	// le formulaire de l'accueil rempli, puis son bouton "nouveau projet"
+	public void NouveauProjet()
+	{
+		Executer("type InputTelephone 0612345678", "type InputCP 75001", "type InputVille Paris", "type InputNom Dupont", "call Accueil accueil.nouveauProjet");
+	}
+
+	public static string Texte(string chemin) { return Hote.Valeur(Hote.Trouver(chemin)); }
+
 	public T Composant<T>(string chemin) { return Hote.Trouver(chemin).GetComponent<T>(); }
 
 	public void Dispose()

@@ -9,11 +9,6 @@ public class ProjetTests
 {
 	static readonly string Aujourdhui = DateTime.Now.ToString("dd/MM/yyyy");
 
-	static void Creer(Programme p)
-	{
-		p.Executer("type InputTelephone 0612345678", "type InputCP 75001", "type InputVille Paris", "type InputNom Dupont", "call Accueil accueil.nouveauProjet");
-	}
-
 	// une option, une couleur, une grille et un poteau personnalisés, un portillon
 	static void Modifier(Programme p)
 	{
@@ -25,8 +20,6 @@ public class ProjetTests
 			"call Global Global.desactiverPoteauSelec", "call Global Global.changePoteauEditable false",
 			"drag DragInsertAccessoirePortail ConteneurCapteurs2m/Capteurs2mHaut/2");
 	}
-
-	static string Texte(string nom) { return Hote.Valeur(Hote.Trouver(nom)); }
 
 	// l'arène telle qu'on la voit : les objets des quatre lignes, les réglages, les couleurs, la piste
 	static List<string> Etat()
@@ -50,18 +43,18 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			ServeurArenalux.Projet projet = Assert.Single(p.Serveur.Projets);
 			Assert.Equal(new[] { "33612345678", "75001", "Paris", "Dupont" }, new[] { projet.telephone, projet.CP, projet.ville, projet.nom });
-			Assert.Equal("- Code " + projet.code + " du " + Aujourdhui, Texte("CartoucheCodeProjet"));
+			Assert.Equal("- Code " + projet.code + " du " + Aujourdhui, Programme.Texte("CartoucheCodeProjet"));
 			Assert.False(Hote.Trouver("PanneauAccueil").activeSelf);
 			Assert.Equal(11, Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>().Length);
 			Assert.Equal(11, Hote.Trouver("palissadeBas").GetComponentsInChildren<poteau>().Length);
 			Assert.Single(Hote.Trouver("FrontonGauche").GetComponentsInChildren<but>());
 			Assert.Single(Hote.Trouver("FrontonDroite").GetComponentsInChildren<but>());
 			// 21,3 m d'objets + 2 m d'angles + 0,4 m du passage PMR du but droit ; 12,2 m + 2 x 1,1 m d'angles
-			Assert.Equal("23.7 m", Texte("ValueLongueur"));
-			Assert.Equal("14.4 m", Texte("ValueLargeur"));
+			Assert.Equal("23.7 m", Programme.Texte("ValueLongueur"));
+			Assert.Equal("14.4 m", Programme.Texte("ValueLargeur"));
 		}
 	}
 
@@ -81,10 +74,10 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			Assert.False(Hote.Trouver("BoutonRenvoiCode").activeSelf);
 			p.Executer("call Global Global.restartGame");
-			Creer(p);
+			p.NouveauProjet();
 			Assert.Equal(2, p.Serveur.Projets.Count);
 			Assert.True(Hote.Trouver("BoutonRenvoiCode").activeSelf);
 		}
@@ -95,7 +88,7 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			Modifier(p);
 			p.Executer("call SavePHP savePHP.sauvegardeProjet");
 			ServeurArenalux.Projet projet = Assert.Single(p.Serveur.Projets);
@@ -108,14 +101,14 @@ public class ProjetTests
 			Assert.Contains("1/-/13/-/0/-/0//--//", projet.parties["Poteaux"]);
 			Assert.Equal(new[] { "accessoirePortail2m/-/25/-/0//--//" }, projet.parties["Accessoires"]);
 			Assert.True(Hote.Trouver("PanelAlertes/AlerteSave").activeSelf);
-			Assert.EndsWith(" v.0", Texte("CartoucheCodeProjet"));
+			Assert.EndsWith(" v.0", Programme.Texte("CartoucheCodeProjet"));
 
 			p.Executer("call SavePHP savePHP.sauvegardeProjet");
 			Assert.Equal(2, p.Serveur.Projets.Count);
 			Assert.Equal(projet.id, p.Serveur.Projets[1].idParent);
 			Assert.Equal(13, p.Serveur.Projets[1].parties["Piste.php"].Count);
 			Assert.Equal("Variante 1 créée à l'instant", Hote.Trouver("DropdownVariantes").GetComponent<Dropdown>().options.Last().text);
-			Assert.EndsWith(" v.1", Texte("CartoucheCodeProjet"));
+			Assert.EndsWith(" v.1", Programme.Texte("CartoucheCodeProjet"));
 		}
 	}
 
@@ -124,14 +117,14 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			Modifier(p);
 			p.Executer("call SavePHP savePHP.sauvegardeProjet", "call SavePHP savePHP.sauvegardeProjet");
 			List<string> avant = Etat();
 			p.Executer("call Global Global.restartGame", "type TextCode " + p.Serveur.Projets[0].code, "call SavePHP savePHP.testCode false");
 			Assert.Equal(avant, Etat());
-			Assert.Equal("off", Texte("ToggleVolley"));
-			Assert.Equal("1 [Version de Base | Variante 1 du " + Aujourdhui + "]", Texte("DropdownVariantes"));
+			Assert.Equal("off", Programme.Texte("ToggleVolley"));
+			Assert.Equal("1 [Version de Base | Variante 1 du " + Aujourdhui + "]", Programme.Texte("DropdownVariantes"));
 		}
 	}
 
@@ -151,7 +144,7 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			p.Executer("call SavePHP savePHP.sauvegardeProjet", "call PalissadeHaut palissade.switchBVolley false", "call SavePHP savePHP.sauvegardeProjet");
 			Dropdown variantes = Hote.Trouver("DropdownVariantes").GetComponent<Dropdown>();
 			variantes.value = 0;
@@ -170,14 +163,14 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			Creer(p);
+			p.NouveauProjet();
 			string code = p.Serveur.Projets[0].code;
 			p.Executer("call Global Global.restartGame", "type InputRappelTel 612345678", "type InputRappelCP 75001", "call SavePHP savePHP.recoverCode");
 			Assert.Contains(code, Assert.Single(p.Serveur.Boite).texte);
 			p.Executer("type InputRappelTel 699999999", "call SavePHP savePHP.recoverCode");
 			Assert.Single(p.Serveur.Boite);
 
-			Creer(p);
+			p.NouveauProjet();
 			p.Executer("call SavePHP savePHP.renvoiCodeProject");
 			Assert.Contains(code, p.Serveur.Boite.Last().texte);
 			Assert.False(Hote.Trouver("BoutonRenvoiCode").activeSelf);
@@ -191,7 +184,7 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme(versionServeur))
 		{
-			Assert.Equal(attendu, Texte("TexteVersion"));
+			Assert.Equal(attendu, Programme.Texte("TexteVersion"));
 		}
 	}
 }
