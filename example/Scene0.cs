@@ -118,7 +118,7 @@ public static class Scene0
 		Moteur.DebutChargement();
 
 		// caméras
-		GameObject goCamera = Objet("Main Camera", null);
+		GameObject goCamera = Objet("MainCamera", null);
 		goCamera.tag = "MainCamera";
 		Camera camera = goCamera.AddComponent<Camera>();
 		camera.backgroundColor = new Color(0.451f, 0.686f, 0.835f);
