@@ -158,6 +158,8 @@ public class Hote
 		}
 		icone.SendMessage("OnDragEnd");
 		if (capteur != null) capteur.SendMessage("OnDragOut", icone);
+		Moteur.JusquAuRepos(ImagesMax);
+		sortie.WriteLine("boîte rouge : " + (Trouver("conteneurBoiteRouge(Clone)") != null ? "visible" : "absente"));
 	}
 
 	public static string Valeur(GameObject go)

@@ -18,7 +18,7 @@ public class ProjetTests
 			"call Global Global.changeTypeGrille 1", "call Global Global.desactiverGrilleSelec", "call Global Global.changeGrilleEditable false",
 			"call Global Global.changePoteauEditable true", "click PalissadeHaut/3", "call Global Global.doublerPoteau true",
 			"call Global Global.desactiverPoteauSelec", "call Global Global.changePoteauEditable false",
-			"drag DragInsertAccessoirePortail ConteneurCapteurs2m/Capteurs2mHaut/2");
+			"drag DragInsertAccessoirePortail ConteneurCapteurs2m/Capteurs2mHaut/2", "drag DragInsertAccessoireAppuiVelo ConteneurCapteursVeloDroite/1");
 	}
 
 	// l'arène telle qu'on la voit : les objets des quatre lignes, les réglages, les couleurs, la piste
@@ -99,7 +99,7 @@ public class ProjetTests
 			Assert.Equal(new[] { "4", "4", "4", "8", "0", "0", "0" }, projet.parties["Couleurs.php"]);
 			Assert.Equal(new[] { "1/-/0/-/3/-/1/-/6/-/0//--//" }, projet.parties["Grilles"]);
 			Assert.Contains("1/-/13/-/0/-/0//--//", projet.parties["Poteaux"]);
-			Assert.Equal(new[] { "accessoirePortail2m/-/25/-/0//--//" }, projet.parties["Accessoires"]);
+			Assert.Equal(new[] { "accessoirePortail2m/-/25/-/0//--//", "accessoireAppuiVelo/-/9/-/3//--//" }, projet.parties["Accessoires"]);
 			Assert.True(Hote.Trouver("PanelAlertes/AlerteSave").activeSelf);
 			Assert.EndsWith(" v.0", Programme.Texte("CartoucheCodeProjet"));
 
