@@ -19,6 +19,10 @@ public class Hote
 	public Hote(string url, TextWriter sortie)
 	{
 		this.sortie = sortie;
+		// le bureau et les images de l'utilisateur, comme sur le poste où tourne l'application
+		string maison = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+		Directory.CreateDirectory(Path.Combine(maison, "Desktop"));
+		Directory.CreateDirectory(Path.Combine(maison, "Pictures"));
 		Moteur.Journal = sortie;
 		Moteur.ConstruireNiveau = n => Scene0.Construire(url);
 		Scene0.Construire(url);
