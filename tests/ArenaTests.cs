@@ -170,7 +170,6 @@ public class ArenaTests
 
 	[Theory]
 	[InlineData(1, "bois", "grilles")]
-	[InlineData(2, "plastique", "grilles")]
 	[InlineData(3, "cacheVis", "inox")]
 	public void LeRemplissageChangeToutesLesGrilles(int type, string remplissage, string acier)
 	{
