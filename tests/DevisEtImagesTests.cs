@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -69,14 +70,14 @@ public class DevisEtImagesTests
 	}
 
 	[Fact]
-	public void LaCaptureEstEnvoyeeAuServeurPuisParCourriel()
+	public async Task LaCaptureEstEnvoyeeAuServeurPuisParCourriel()
 	{
 		using (Programme p = new Programme())
 		{
 			p.NouveauProjet();
 			p.Executer("call Screenshot screenshot.takeScreenshot");
 			Assert.StartsWith(p.Serveur.Url + "uploads/75001-", savePHP.lastScreenshotURL);
-			byte[] png = new HttpClient().GetByteArrayAsync(savePHP.lastScreenshotURL).Result;
+			byte[] png = await new HttpClient().GetByteArrayAsync(savePHP.lastScreenshotURL);
 			Assert.Equal(new[] { 1920, 1200 }, TaillePng(png));
 			StbImageSharp.ImageResult image = StbImageSharp.ImageResult.FromMemory(png, StbImageSharp.ColorComponents.RedGreenBlue);
 			Assert.Equal(new byte[] { 255, 255, 255 }, image.Data.Take(3).ToArray());

@@ -149,11 +149,11 @@ public class ProjetTests
 			Dropdown variantes = Hote.Trouver("DropdownVariantes").GetComponent<Dropdown>();
 			variantes.value = 0;
 			p.Executer("call Global Global.chargerVariante");
-			Assert.Single(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>().Where(x => x.bVolley));
+			Assert.Single(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>(), x => x.bVolley);
 			Assert.False(Hote.Trouver("BtnSauvegarder").GetComponent<Button>().interactable);
 			variantes.value = 1;
 			p.Executer("call Global Global.chargerVariante");
-			Assert.Empty(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>().Where(x => x.bVolley));
+			Assert.DoesNotContain(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>(), x => x.bVolley);
 			Assert.True(Hote.Trouver("BtnSauvegarder").GetComponent<Button>().interactable);
 		}
 	}

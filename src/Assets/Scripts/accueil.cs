@@ -74,63 +74,46 @@ public class accueil : MonoBehaviour {
 		scriptPHP.openAccessoires();
 	}
 
+	//cote 0 palissadeHaut, 1 palissadeBas, 2 frontonGauche, 3 frontonDroite
 	public void rafficherAccessoiresPalissade() {
 		foreach (string[] acc in resultat3) {
+			int cote = int.Parse(acc[2]);
 			int position = int.Parse(acc[1]);
-			switch (acc[2]) {
-			case "0":
-				palissadeHaut.ajoutAccessoire(acc[0], position);
-				break;
-			case "1":
-				palissadeBas.ajoutAccessoire(acc[0], position);
-				break;
-			case "2":
-				frontonGauche.ajoutAccessoire(acc[0], position);
-				break;
-			case "3":
-				frontonDroite.ajoutAccessoire(acc[0], position);
-				break;
+			if (cote < 2) {
+				palissades()[cote].ajoutAccessoire(acc[0], position);
+			} else {
+				frontons()[cote - 2].ajoutAccessoire(acc[0], position);
 			}
 		}
 	}
 
 	public void rafficherGrillesPerso() {
 		foreach (int[] grillePerso in resultat) {
-			switch (grillePerso[1]) {
-			case 0:
-				palissadeHaut.rafficheGrillePerso(grillePerso);
-				break;
-			case 1:
-				palissadeBas.rafficheGrillePerso(grillePerso);
-				break;
-			case 2:
-				frontonGauche.rafficheGrillePerso(grillePerso);
-				break;
-			case 3:
-				frontonDroite.rafficheGrillePerso(grillePerso);
-				break;
+			if (grillePerso[1] < 2) {
+				palissades()[grillePerso[1]].rafficheGrillePerso(grillePerso);
+			} else {
+				frontons()[grillePerso[1] - 2].rafficheGrillePerso(grillePerso);
 			}
 		}
 	}
 
 	public void rafficherPoteauxPerso() {
 		foreach (int[] poteauPerso in resultat2) {
-			switch (poteauPerso[2]) {
-			case 0:
-				palissadeHaut.raffichePoteauPerso(poteauPerso);
-				break;
-			case 1:
-				palissadeBas.raffichePoteauPerso(poteauPerso);
-				break;
-			case 2:
-				frontonGauche.raffichePoteauPerso(poteauPerso);
-				break;
-			case 3:
-				frontonDroite.raffichePoteauPerso(poteauPerso);
-				break;
+			if (poteauPerso[2] < 2) {
+				palissades()[poteauPerso[2]].raffichePoteauPerso(poteauPerso);
+			} else {
+				frontons()[poteauPerso[2] - 2].raffichePoteauPerso(poteauPerso);
 			}
 		}
 		palissadeHaut.majInfos();
 		frontonGauche.majInfos();
+	}
+
+	palissade[] palissades() {
+		return new palissade[] { palissadeHaut, palissadeBas };
+	}
+
+	fronton[] frontons() {
+		return new fronton[] { frontonGauche, frontonDroite };
 	}
 }
