@@ -45,12 +45,15 @@ public class AccessoiresTests
 	{
 		using (Programme p = new Programme())
 		{
+			p.Composant<piste>("Piste").PFLibre = true;
 			p.NouveauProjet();
 			p.Executer("drag DragInsertAccessoirePMR ConteneurCapteurs2m/Capteurs2mHaut/5", "drag DragInsertAccessoirePoubelle ConteneurCapteursPoubelle/CapteursPoubelleHaut/2",
 				"drag DragInsertAccessoireBanc2017 ConteneurCapteursAssisDebout/CapteursAssisDeboutBas/0");
 			palissade haut = p.Composant<palissade>("PalissadeHaut"), bas = p.Composant<palissade>("palissadeBas");
 			Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { haut.countNbPMR, haut.countNbPoubelles, bas.countNbPMR, bas.countNbPoubelles });
 			Assert.Equal(new[] { 163, 80 }, new[] { Global.accessoireDepassePisteHaut, Global.accessoireDepassePisteBas });
+			// largeur de la plate-forme refaite à la pose du PMR : 21,2 m + 1,63 m de PMR qui dépasse
+			Assert.Equal("22.829998", Programme.Texte("inputlLargeurPF"));
 			Assert.Equal(new[] { "accessoirePMR2m", "accessoirePoubelle" }, Accessoires("PalissadeHaut").Select(a => a.nomAccessoire).ToArray());
 			Assert.Equal("accessoireBanc2017", Assert.Single(Accessoires("palissadeBas")).nomAccessoire);
 		}

@@ -229,7 +229,9 @@ public class ArenaTests
 			// les poteaux 13 et 21 autour de la grille 14 suivent, les autres restent à 1m
 			Assert.Equal(new[] { 13, 21 }, Poteaux("PalissadeHaut").Where(x => x.taille == 3).Select(x => x.indice).OrderBy(i => i).ToArray());
 			Assert.True(choisie.transform.parent.GetChild(1).gameObject.activeSelf);
-			p.Executer("call Global Global.desactiverGrilleSelec");
+			p.Executer("call Global Global.changeAffichageGrille false");
+			Assert.False(choisie.transform.parent.GetChild(1).gameObject.activeSelf);
+			p.Executer("call Global Global.changeAffichageGrille true", "call Global Global.desactiverGrilleSelec");
 			Assert.False(choisie.transform.parent.GetChild(1).gameObject.activeSelf);
 			Assert.Null(Global.grilleSelec);
 		}
