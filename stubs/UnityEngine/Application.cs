@@ -47,8 +47,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time;
-		public static int frameCount;
-		public static float deltaTime { get { return Moteur.Pas; } }
 	}
 
 	public static class LayerMask

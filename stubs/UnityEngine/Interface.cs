@@ -7,22 +7,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-
-	public class UnityEvent
-	{
-		readonly List<UnityAction> ecouteurs = new List<UnityAction>();
-		public void AddListener(UnityAction call) { ecouteurs.Add(call); }
-		public void RemoveAllListeners() { ecouteurs.Clear(); }
-		public void Invoke() { foreach (UnityAction a in ecouteurs.ToArray()) a(); }
-	}
 
 	public class UnityEvent<T0>
 	{
 		readonly List<UnityAction<T0>> ecouteurs = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { ecouteurs.Add(call); }
-		public void RemoveAllListeners() { ecouteurs.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in ecouteurs.ToArray()) a(arg0); }
 	}
 }

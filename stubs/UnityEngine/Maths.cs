@@ -61,25 +61,6 @@ namespace UnityEngine
 			Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
 			return new Vector3(p.x, p.y, p.z);
 		}
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double sx = 2 * (w * x - y * z);
-				double ex = Math.Abs(sx) >= 1 ? Math.PI / 2 * Math.Sign(sx) : Math.Asin(sx);
-				double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-				double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-				return new Vector3(Degres(ex), Degres(ey), Degres(ez));
-			}
-		}
-
-		static float Degres(double r)
-		{
-			double d = r * 180.0 / Math.PI;
-			d = Math.Round(d, 3) % 360.0;
-			return (float)(d < 0 ? d + 360.0 : d);
-		}
 	}
 
 	public struct Color

@@ -52,7 +52,6 @@ namespace UnityEngine.StandIn
 		}
 
 		public static IList<GameObject> Racines { get { return racines.AsReadOnly(); } }
-		public static int NombreRoutines { get { return routines.Count; } }
 
 		internal static void AjouterRacine(GameObject go) { if (!racines.Contains(go)) racines.Add(go); }
 		internal static void RetirerRacine(GameObject go) { racines.Remove(go); }
@@ -292,7 +291,6 @@ namespace UnityEngine.StandIn
 
 		public static void Image()
 		{
-			Time.frameCount++;
 			Time.time += Pas;
 			foreach (MonoBehaviour mb in scripts.ToArray())
 			{

@@ -84,11 +84,6 @@ namespace UnityEngine
 			if (!modele) Moteur.AjouterRacine(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		public Transform transform { get { return (Transform)composants[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_IsActive; } }
@@ -166,18 +161,12 @@ namespace UnityEngine
 		// cet objet puis ses descendants, en profondeur et dans l'ordre ; les inactifs sautés sauf demande
 		internal IEnumerable<GameObject> Descendants(bool inactifs)
 		{
-			if (!inactifs && !activeInHierarchy && !(modele && EstActifDansModele())) yield break;
+			if (!inactifs && !activeInHierarchy) yield break;
 			yield return this;
 			foreach (Transform enfant in transform.enfants.ToArray())
 			{
 				foreach (GameObject go in enfant.gameObject.Descendants(inactifs)) yield return go;
 			}
-		}
-
-		bool EstActifDansModele()
-		{
-			for (Transform t = transform; t != null; t = t.parent) if (!t.gameObject.m_IsActive) return false;
-			return true;
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
@@ -335,9 +324,6 @@ namespace UnityEngine
 			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -350,7 +336,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Translate(float x, float y, float z) { position = position + rotation * new Vector3(x, y, z); }
-		public void Translate(Vector3 v) { Translate(v.x, v.y, v.z); }
 	}
 
 	public class UnityException : Exception

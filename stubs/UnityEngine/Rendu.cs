@@ -158,7 +158,6 @@ namespace UnityEngine
 	{
 		[SerializeField] Material[] m_Materials = new Material[0];
 		[NonSerialized] Material instance;
-		public bool enabled = true;
 
 		public Material[] sharedMaterials
 		{
