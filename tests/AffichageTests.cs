@@ -111,6 +111,28 @@ public class AffichageTests
 		}
 	}
 
+	// le panneau terrain et piste : ce qui est tapé refait l'arène et la piste, se sauve et revient avec le projet
+	[Fact]
+	public void LePanneauDeLaPisteRefaitLAreneEtLaPiste()
+	{
+		using (Programme p = new Programme())
+		{
+			p.NouveauProjet();
+			p.Executer("type inputlLongueurTerrain 30", "type inputlLargeurTerrain 18", "type inputNbCouloirs 3", "type inputSecuriteInt 2",
+				"type inputSecuriteExt 1.5", "call Toggle90cm Toggle.set_isOn true", "call Piste piste.majDepuisUI");
+			piste pi = p.Composant<piste>("Piste");
+			Assert.Equal(new[] { 3000, 1800, 3, 90, 200, 150 }, new[] { piste.longueurTerrain, piste.largeurTerrain, pi.nbCouloirs, pi.largeurCouloirs, pi.securiteInterieurPiste, pi.securiteAutourPiste });
+			Assert.Equal(new[] { 24 }, Piste("ConteneurPiste", "90cm"));
+			Assert.Equal(new[] { "29.7 m", "17.300001 m" }, new[] { Programme.Texte("ValueLongueur"), Programme.Texte("ValueLargeur") });
+			Assert.Equal(110, p.Composant<palissade>("PalissadeHaut").tabConstruction.Length);
+			p.Executer("call SavePHP savePHP.sauvegardeProjet", "call Global Global.restartGame", "type TextCode " + p.Serveur.Projets[0].code, "call SavePHP savePHP.testCode false");
+			Assert.Equal(new[] { "30", "18", "3", "2", "1.5", "on" }, new[] { "inputlLongueurTerrain", "inputlLargeurTerrain", "inputNbCouloirs", "inputSecuriteInt", "inputSecuriteExt", "Toggle90cm" }.Select(Programme.Texte));
+			Assert.Equal("29.7 m", Programme.Texte("ValueLongueur"));
+			p.Executer("call TogglePisteAthlé Toggle.set_isOn false", "call Piste piste.majDepuisUI");
+			Assert.Equal(new[] { 0 }, Piste("ConteneurPiste", "90cm"));
+		}
+	}
+
 	[Theory]
 	[InlineData(1, 10, "terrain", 0, "Enrobé gris")]
 	[InlineData(2, 8, "raquette", 3, "Red Indian - RAL 4002")]

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class piste : MonoBehaviour
 {
@@ -434,6 +435,32 @@ public class piste : MonoBehaviour
 
 	}
 	
+	// panneau terrain et piste (fin de saisie, bascules) : l'inverse de savePHP.majUIPiste, puis l'arène et la piste refaites comme à l'ouverture d'un projet
+	public void majDepuisUI()
+	{
+		PFLibre = GameObject.Find("TogglePFFigee").GetComponent<Toggle>().isOn;
+		if (!PFLibre) {
+			longueurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurPF").GetComponent<InputField>().text) * 100.0f);
+			largeurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurPF").GetComponent<InputField>().text) * 100.0f);
+		}
+		longueurTerrain = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurTerrain").GetComponent<InputField>().text) * 100.0f);
+		largeurTerrain = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurTerrain").GetComponent<InputField>().text) * 100.0f);
+		QuartOuDemi = GameObject.Find("Toggle14cercle").GetComponent<Toggle>().isOn;
+		nbCouloirs = GameObject.Find("TogglePisteAthlé").GetComponent<Toggle>().isOn ? int.Parse(GameObject.Find("inputNbCouloirs").GetComponent<InputField>().text) : 0;
+		foreach (int largeur in new int[] { 70, 80, 90, 100 }) {
+			if (GameObject.Find("Toggle" + largeur + "cm").GetComponent<Toggle>().isOn) {
+				largeurCouloirs = largeur;
+			}
+		}
+		securiteInterieurPiste = Mathf.RoundToInt(float.Parse(GameObject.Find("inputSecuriteInt").GetComponent<InputField>().text) * 100.0f);
+		securiteAutourPiste = Mathf.RoundToInt(float.Parse(GameObject.Find("inputSecuriteExt").GetComponent<InputField>().text) * 100.0f);
+		Global.bRemplirPiste = GameObject.Find("ToggleRemplissagePiste").GetComponent<Toggle>().isOn;
+		palissade palissadeHaut = GameObject.Find("PalissadeHaut").GetComponent<palissade>();
+		palissadeHaut.majLigne();
+		palissadeHaut.palissadeBas.majLigne();
+		construirePiste();
+	}
+
 	public void changerLongueurTerrain(int longueur)
 	{
 		longueurPF = longueur;
