@@ -26,7 +26,8 @@ public class AffichageTests
 		using (Programme p = new Programme())
 		{
 			p.NouveauProjet();
-			Global.coteTerrainChoisi = cote;
+			// le but cliqué en dernier (enfant 7 du fronton) est celui que le panneau change
+			p.Executer("click " + (cote == 2 ? "FrontonDroite" : "FrontonGauche") + "/7", "click " + fronton + "/7");
 			p.Executer("call Global Global.setRemplissageCotesButCoteBut 2", "call Global Global.setRemplissageCotesBut 3",
 				"call Global Global.setRemplissageCotesButCoteBut 3", "call Global Global.setRemplissageCotesBut 1",
 				"call Global Global.setRemplissageHautBut 1", "call Global Global.setRemplissageBasBut 2", "call Global Global.setBasketBut 2");

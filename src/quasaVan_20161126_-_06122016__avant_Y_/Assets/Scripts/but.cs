@@ -16,6 +16,11 @@ public class but : MonoBehaviour {
 		affichePaniersButPrincipal();
 	}
 
+	// le but cliqué est celui que le panneau du but change
+	void OnClick() {
+		Global.coteTerrainChoisi = transform.parent.GetComponent<fronton>().getLigneActu();
+	}
+
 	bool estGauche() {
 		return transform.parent.GetComponent<fronton>().getLigneActu() == 2;
 	}
