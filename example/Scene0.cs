@@ -264,6 +264,9 @@ public static class Scene0
 			p.toggleHauteurPanierBasketButBrGauche0 = Trouver<Toggle>("ToggleBasketGauche0");
 			p.toggleHauteurPanierBasketButBrDroite0 = Trouver<Toggle>("ToggleBasketDroite0");
 		}
+		// les boutons "sans panier" des paniers latéraux : PalissadeHaut refait les deux lignes
+		Trouver<Toggle>("ToggleBasketGauche0").onValueChanged.AddListener(haut.razBPanierBasketLateralGauche);
+		Trouver<Toggle>("ToggleBasketDroite0").onValueChanged.AddListener(haut.razBPanierBasketLateralDroite);
 		foreach (fronton f in new[] { gauche, droite })
 		{
 			string cote = f == gauche ? "Gauche" : "Droite";
@@ -298,6 +301,7 @@ public static class Scene0
 		// Global
 		Global global = Objet("Global", null).AddComponent<Global>();
 		global.dropVariantes = variantes;
+		variantes.onValueChanged.AddListener(v => global.chargerVariante());
 		global.cameraMain = camera;
 		Texture[] cartes = new Texture[8];
 		for (int i = 0; i < 8; i++) cartes[i] = new Texture2D(1, 1);

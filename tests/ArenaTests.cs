@@ -76,7 +76,7 @@ public class ArenaTests
 		{
 			p.NouveauProjet();
 			p.Executer("call PalissadeHaut palissade.switchBVolley false", "call PalissadeHaut palissade.switchBButBresilienGauche true",
-				"call PalissadeHaut palissade.changeLargeurButBresilienGauche 200", "call PalissadeHaut palissade.switchBPanierBasketLateralDroite true",
+				"call PalissadeHaut palissade.changeLargeurButBresilienGauche 200", "call ToggleBasketDroite1 Toggle.set_isOn true", "call PalissadeHaut palissade.switchBPanierBasketLateralDroite true",
 				"call PalissadeHaut palissade.changeHauteurBPanierBasketLateralDroite 1");
 			foreach (string ligne in new[] { "PalissadeHaut", "palissadeBas" })
 			{
@@ -90,8 +90,10 @@ public class ArenaTests
 				Assert.Equal(65, basket.indice);
 				Assert.True(basket.transform.GetChild(1).gameObject.activeSelf);
 			}
-			p.Executer("call PalissadeHaut palissade.razBPanierBasketLateralDroite true", "call Global Global.changeCombineBresilienGauche true", "call Global Global.forcerMajLigne true");
+			// des cadres de 3m rallument "sans panier" (ToggleBasketDroite0), dont l'écouteur enlève les paniers latéraux
+			p.Executer("call PalissadeHaut palissade.changeHauteurGrilles 3", "call Global Global.changeCombineBresilienGauche true", "call Global Global.forcerMajLigne true");
 			Assert.Empty(Ligne("PalissadeHaut").GetComponentsInChildren<poteaBasket>());
+			Assert.Empty(Ligne("palissadeBas").GetComponentsInChildren<poteaBasket>());
 			Assert.Equal("butBresilien1m21", p.Composant<palissade>("PalissadeHaut").tabConstruction[23]);
 			Assert.NotNull(Hote.Trouver("PalissadeHaut/butBresilien1m21(Clone)"));
 			Assert.Equal("on", Programme.Texte("TogglebbGauche0"));

@@ -125,6 +125,7 @@ public class ProjetTests
 			Assert.Equal(avant, Etat());
 			Assert.Equal("off", Programme.Texte("ToggleVolley"));
 			Assert.Equal("1 [Version de Base | Variante 1 du " + Aujourdhui + "]", Programme.Texte("DropdownVariantes"));
+			Assert.EndsWith(" v.1", Programme.Texte("CartoucheCodeProjet"));
 		}
 	}
 
@@ -146,13 +147,10 @@ public class ProjetTests
 		{
 			p.NouveauProjet();
 			p.Executer("call SavePHP savePHP.sauvegardeProjet", "call PalissadeHaut palissade.switchBVolley false", "call SavePHP savePHP.sauvegardeProjet");
-			Dropdown variantes = Hote.Trouver("DropdownVariantes").GetComponent<Dropdown>();
-			variantes.value = 0;
-			p.Executer("call Global Global.chargerVariante");
+			p.Executer("call DropdownVariantes Dropdown.set_value 0");
 			Assert.Single(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>(), x => x.bVolley);
 			Assert.False(Hote.Trouver("BtnSauvegarder").GetComponent<Button>().interactable);
-			variantes.value = 1;
-			p.Executer("call Global Global.chargerVariante");
+			p.Executer("call DropdownVariantes Dropdown.set_value 1");
 			Assert.DoesNotContain(Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>(), x => x.bVolley);
 			Assert.True(Hote.Trouver("BtnSauvegarder").GetComponent<Button>().interactable);
 		}
@@ -165,14 +163,14 @@ public class ProjetTests
 		{
 			p.NouveauProjet();
 			string code = p.Serveur.Projets[0].code;
-			p.Executer("call Global Global.restartGame", "type InputRappelTel 612345678", "type InputRappelCP 75001", "call SavePHP savePHP.recoverCode");
+			p.Executer("call Global Global.restartGame", "type InputRappelTel 0612345678", "type InputRappelCP 75001", "call SavePHP savePHP.recoverCode");
 			Assert.Contains(code, Assert.Single(p.Serveur.Boite).texte);
 			p.Executer("type InputRappelTel 699999999", "call SavePHP savePHP.recoverCode");
 			Assert.Single(p.Serveur.Boite);
 
-			p.NouveauProjet();
-			p.Executer("call SavePHP savePHP.renvoiCodeProject");
-			Assert.Contains(code, p.Serveur.Boite.Last().texte);
+			// un autre projet du même téléphone, ailleurs : le renvoi envoie les codes de tous ses projets
+			p.Executer("type InputTelephone 0612345678", "type InputCP 75002", "type InputVille Lyon", "call Accueil accueil.nouveauProjet", "call SavePHP savePHP.renvoiCodeProject");
+			Assert.Equal("Vos codes FreeSport-3D : " + code + ", " + p.Serveur.Projets[1].code, p.Serveur.Boite.Last().texte);
 			Assert.False(Hote.Trouver("BoutonRenvoiCode").activeSelf);
 		}
 	}

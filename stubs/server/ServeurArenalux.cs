@@ -140,7 +140,7 @@ public class ServeurArenalux : IDisposable
 			case "saveProject2.php":
 			case "saveProjectDesktop2.php":
 			{
-				bool connu = projets.Exists(p => p.telephone == Champ("telephone"));
+				bool connu = projets.Exists(p => MemeTelephone(p.telephone, Champ("telephone")));
 				Projet p = new Projet
 				{
 					id = projets.Count + 1, code = NouveauCode(), telephone = Champ("telephone"), CP = Champ("CP"),
@@ -159,7 +159,8 @@ public class ServeurArenalux : IDisposable
 			case "recoverCode2.php":
 			case "renvoiCodeProject2.php":
 			{
-				List<Projet> siens = projets.FindAll(p => p.idParent == 0 && p.telephone == Champ("telephone") && p.CP == Champ("CP"));
+				// le renvoi compte, comme saveProject2, les projets du téléphone ; la récupération y ajoute le code postal
+				List<Projet> siens = projets.FindAll(p => p.idParent == 0 && MemeTelephone(p.telephone, Champ("telephone")) && (chemin == "renvoiCodeProject2.php" || p.CP == Champ("CP")));
 				if (siens.Count == 0) return "FAIL";
 				boite.Add(new Courrier { destinataire = Champ("telephone"), texte = "Vos codes FreeSport-3D : " + string.Join(", ", siens.Select(p => p.code)) });
 				return "OK";
@@ -265,6 +266,14 @@ public class ServeurArenalux : IDisposable
 	Projet Trouver(string id) { int n = Entier(id); return projets.Find(p => p.id == n); }
 	Projet Base(Projet p) { return p.idParent == 0 ? p : projets.Find(b => b.id == p.idParent); }
 	List<Projet> Variantes(int idBase) { return projets.FindAll(p => p.idParent == idBase && idBase != 0); }
+	// l'accueil envoie le téléphone comme un nombre (33 612345678), le rappel tel qu'il est tapé (33 0612345678) :
+	// on compare sans le 0 qui commence le numéro national (après un indicatif de 1 à 3 chiffres)
+	static bool MemeTelephone(string a, string b)
+	{
+		if (a.Length < b.Length) (a, b) = (b, a);
+		return a == b || (a.Length == b.Length + 1 && Enumerable.Range(1, 3).Any(k => k < a.Length && a[k] == '0' && a.Remove(k, 1) == b));
+	}
+
 	static int Entier(string s) { return int.TryParse(s, out int n) ? n : -1; }
 
 	string NouveauCode()

@@ -79,12 +79,24 @@ public class accueil : MonoBehaviour {
 		foreach (string[] acc in resultat3) {
 			int cote = int.Parse(acc[2]);
 			int position = int.Parse(acc[1]);
+			if (dejaPose(acc[0], cote, position)) {
+				continue;
+			}
 			if (cote < 2) {
 				palissades()[cote].ajoutAccessoire(acc[0], position);
 			} else {
 				frontons()[cote - 2].ajoutAccessoire(acc[0], position);
 			}
 		}
+	}
+
+	// un projet ouvert sur une variante se charge deux fois (par son code, puis par la liste des variantes) :
+	// un accessoire déjà posé depuis la dernière reconstruction de sa ligne ne l'est pas une seconde fois
+	bool dejaPose(string nom, int cote, int position) {
+		if (cote < 2) {
+			return palissades()[cote].tabAccessoiresConstruction[position] == nom || palissades()[cote].tabAccessoiresAssisDebout[position] == nom;
+		}
+		return frontons()[cote - 2].tabAccessoiresVelo[position] == nom;
 	}
 
 	public void rafficherGrillesPerso() {
