@@ -440,11 +440,11 @@ public class piste : MonoBehaviour
 	{
 		PFLibre = GameObject.Find("TogglePFFigee").GetComponent<Toggle>().isOn;
 		if (!PFLibre) {
-			longueurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurPF").GetComponent<InputField>().text) * 100.0f);
-			largeurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurPF").GetComponent<InputField>().text) * 100.0f);
+			longueurPF = centimetres("inputlLongueurPF");
+			largeurPF = centimetres("inputlLargeurPF");
 		}
-		longueurTerrain = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurTerrain").GetComponent<InputField>().text) * 100.0f);
-		largeurTerrain = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurTerrain").GetComponent<InputField>().text) * 100.0f);
+		longueurTerrain = centimetres("inputlLongueurTerrain");
+		largeurTerrain = centimetres("inputlLargeurTerrain");
 		QuartOuDemi = GameObject.Find("Toggle14cercle").GetComponent<Toggle>().isOn;
 		nbCouloirs = GameObject.Find("TogglePisteAthlé").GetComponent<Toggle>().isOn ? int.Parse(GameObject.Find("inputNbCouloirs").GetComponent<InputField>().text) : 0;
 		foreach (int largeur in new int[] { 70, 80, 90, 100 }) {
@@ -452,13 +452,19 @@ public class piste : MonoBehaviour
 				largeurCouloirs = largeur;
 			}
 		}
-		securiteInterieurPiste = Mathf.RoundToInt(float.Parse(GameObject.Find("inputSecuriteInt").GetComponent<InputField>().text) * 100.0f);
-		securiteAutourPiste = Mathf.RoundToInt(float.Parse(GameObject.Find("inputSecuriteExt").GetComponent<InputField>().text) * 100.0f);
+		securiteInterieurPiste = centimetres("inputSecuriteInt");
+		securiteAutourPiste = centimetres("inputSecuriteExt");
 		Global.bRemplirPiste = GameObject.Find("ToggleRemplissagePiste").GetComponent<Toggle>().isOn;
 		palissade palissadeHaut = GameObject.Find("PalissadeHaut").GetComponent<palissade>();
 		palissadeHaut.majLigne();
 		palissadeHaut.palissadeBas.majLigne();
 		construirePiste();
+	}
+
+	// un champ du panneau, en mètres, converti en cm
+	private int centimetres(string nomChamp)
+	{
+		return Mathf.RoundToInt(float.Parse(GameObject.Find(nomChamp).GetComponent<InputField>().text) * 100.0f);
 	}
 
 	public void changerLongueurTerrain(int longueur)

@@ -94,7 +94,8 @@ public class accueil : MonoBehaviour {
 	// un accessoire déjà posé depuis la dernière reconstruction de sa ligne ne l'est pas une seconde fois
 	bool dejaPose(string nom, int cote, int position) {
 		if (cote < 2) {
-			return palissades()[cote].tabAccessoiresConstruction[position] == nom || palissades()[cote].tabAccessoiresAssisDebout[position] == nom;
+			palissade ligne = palissades()[cote];
+			return ligne.tabAccessoiresConstruction[position] == nom || ligne.tabAccessoiresAssisDebout[position] == nom;
 		}
 		return frontons()[cote - 2].tabAccessoiresVelo[position] == nom;
 	}
