@@ -68,7 +68,10 @@ public class Hote
 				case "type": Taper(reste); break;
 				case "click": Objet(reste)?.SendMessage("OnClick"); break;
 				case "drag": Glisser(reste); break;
-				case "file": UniFileBrowser.use.Choisir(reste); break;
+				case "file":
+					if (reste.Length > 0) UniFileBrowser.use.Choisir(reste);
+					else UniFileBrowser.use.Fermer();
+					break;
 				case "wait":
 					int images = (int)Math.Ceiling(float.Parse(reste, CultureInfo.InvariantCulture) / Moteur.Pas);
 					for (int i = 0; i < images; i++) Moteur.Image();

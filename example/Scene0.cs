@@ -15,12 +15,12 @@ public static class Scene0
 	{
 		"CartoucheCodeProjet", "CartoucheVilleCP", "CartoucheLongueurTerrain", "CartoucheLargeurTerrain",
 		"CartoucheLongueurPF", "CartoucheLargeurPF", "HeaderCPVille", "ValueLongueur=24 m", "ValueLargeur=15 m",
-		"ValueLongueurPF=27.4 m", "ValueLargeurPF=18.4 m", "TexteCouleurChoisie"
+		"ValueLongueurPF=30.8 m", "ValueLargeurPF=21.8 m", "TexteCouleurChoisie"
 	};
 
 	static readonly string[] saisiesPiste =
 	{
-		"inputlLongueurPF=27.4", "inputlLargeurPF=18.4", "inputlLongueurTerrain=24", "inputlLargeurTerrain=15",
+		"inputlLongueurPF=30.8", "inputlLargeurPF=21.8", "inputlLongueurTerrain=24", "inputlLargeurTerrain=15",
 		"inputNbCouloirs=2", "inputSecuriteInt=1", "inputSecuriteExt=1"
 	};
 

@@ -71,8 +71,8 @@ public class AffichageTests
 		return new[] { c.childCount };
 	}
 
-	// 2 couloirs de 70 cm : plate-forme 27,4 x 18,4 m ; terrain de 24 m (cas 2, 8 morceaux par couloir, 8 lignes entre couloirs)
-	// ou de 5 m, plus court que 27,4 - 18,4 (cas 1, 6 morceaux, 6 lignes)
+	// 2 couloirs de 70 cm : plate-forme 30,8 x 21,8 m (sécurités et couloirs des deux côtés) ; terrain de 24 m (cas 2, 8 morceaux
+	// par couloir, 8 lignes entre couloirs) ou de 5 m, plus court que 30,8 - 21,8 (cas 1, 6 morceaux, 6 lignes)
 	[Theory]
 	[InlineData(2400, 2, 16, 8)]
 	[InlineData(500, 2, 12, 6)]
@@ -82,6 +82,7 @@ public class AffichageTests
 		using (Programme p = new Programme())
 		{
 			piste pi = p.Composant<piste>("Piste");
+			Assert.Equal(new[] { 3080, 2180 }, new[] { pi.longueurPF, pi.largeurPF });
 			piste.longueurTerrain = longueurTerrain;
 			pi.nbCouloirs = couloirs;
 			p.Executer("call Piste piste.construirePiste");
@@ -94,7 +95,7 @@ public class AffichageTests
 	}
 
 	// plate-forme libre : elle suit l'arène (24 m : 21,3 m d'objets, 2 m d'angles, 0,4 de passage PMR, 2 x 1 m de sécurité,
-	// 2 x 0,7 m de rayon des virages) ; en largeur 12,2 + 2,2 + 2 x 1 + 2 x 1 + 2 x 1,4 m
+	// 2 x 2,4 m de rayon des virages) ; en largeur 12,2 + 2,2 + 2 x 1 + 2 x 1 + 2 x 1,4 m
 	[Fact]
 	public void LaPlateFormeLibreSuitLArene()
 	{
@@ -103,12 +104,12 @@ public class AffichageTests
 			piste pi = p.Composant<piste>("Piste");
 			pi.PFLibre = true;
 			p.NouveauProjet();
-			// le rayon (70 cm) de la piste de 27,4 m a donné 27,1 m ; la piste refaite à 27,1 m a un rayon de 55 cm
-			Assert.Equal(55, piste.RayonPisteInfo);
-			Assert.Equal("27.1", Programme.Texte("inputlLongueurPF"));
-			Assert.Equal("27.1 m", Programme.Texte("ValueLongueurPF"));
+			// le rayon (2,4 m) de la piste de 30,8 m, sécurité et couloirs des deux côtés, a donné 30,5 m ; la piste refaite à 30,5 m a un rayon de 2,25 m
+			Assert.Equal(225, piste.RayonPisteInfo);
+			Assert.Equal("30.5", Programme.Texte("inputlLongueurPF"));
+			Assert.Equal("30.5 m", Programme.Texte("ValueLongueurPF"));
 			Assert.Equal("21.199999", Programme.Texte("inputlLargeurPF"));
-			Assert.Equal(new[] { 2710, 2120, 1440 }, new[] { pi.longueurPF, pi.largeurPF, pi.largeurTerrainVraie });
+			Assert.Equal(new[] { 3050, 2120, 1440 }, new[] { pi.longueurPF, pi.largeurPF, pi.largeurTerrainVraie });
 		}
 	}
 

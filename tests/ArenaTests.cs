@@ -57,6 +57,19 @@ public class ArenaTests
 		}
 	}
 
+	// 6,5 m de large : le poteau d'angle (case 5) à 50 cm du poteau de but (case 7), le fronton se vide sans arrêter les palissades
+	[Fact]
+	public void UnTerrainTropEtroitLaisseLesFrontonsVides()
+	{
+		using (Programme p = new Programme())
+		{
+			p.NouveauProjet();
+			Construire(p, 2400, 650);
+			Assert.Equal(new int[8], Compter("FrontonGauche"));
+			Assert.Equal(new[] { 10, 1, 0, 0, 2, 8, 2, 0 }, Compter("palissadeBas"));
+		}
+	}
+
 	// capteurs de 2m : au centre des cadres de 2m bordés de deux poteaux (setTabObjetsBase), jamais contre le volley
 	[Fact]
 	public void LesCapteursDe2mSontAuCentreDesCadresDe2m()

@@ -134,6 +134,12 @@ public class DevisEtImagesTests
 			p.Executer("call ImportTexture importTexture.openBrowser");
 			Assert.NotEqual(4f, fond.sprite.rect.width);
 			Assert.False(p.Composant<EMOpenCloseMotion>("PanneauSliders").ouvert);
+
+			// la fenêtre fermée sans fichier rend aux accessoires leur effacement (la scène refaite en admin écoute la fermeture)
+			p.Executer("call Global Global.restartGame", "call Global Global.switchBAccessoiresEffacables true", "call ImportTexture importTexture.openBrowser");
+			Assert.False(Global.bAccessoiresEffacables);
+			p.Executer("file");
+			Assert.True(Global.bAccessoiresEffacables);
 		}
 	}
 
@@ -146,7 +152,7 @@ public class DevisEtImagesTests
 		using (Programme p = new Programme())
 		{
 			Global.bAdmin = true;
-			p.Executer("call ImportTexture importTexture.clicBoutonPhoto");
+			p.Executer("call Global Global.switchBAccessoiresEffacables true", "call ImportTexture importTexture.clicBoutonPhoto");
 			Assert.Equal(1f, p.Composant<CanvasGroup>("CanvasPhotosChoix").alpha);
 			p.Executer("call ImportTexture importTexture.afficherBGImage " + image);
 			Assert.True(Actif(camera));
@@ -157,6 +163,7 @@ public class DevisEtImagesTests
 			Assert.False(Actif(camera));
 			Assert.True(p.Composant<Camera>("MainCamera").enabled);
 			Assert.Equal(1f, p.Composant<CanvasGroup>("CanvasFooter").alpha);
+			Assert.True(Global.bAccessoiresEffacables);
 		}
 	}
 

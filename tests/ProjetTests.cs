@@ -69,6 +69,24 @@ public class ProjetTests
 		}
 	}
 
+	// le serveur ne répond pas : le formulaire reste ouvert, et le bouton resservira
+	[Fact]
+	public void SansServeurLeNouveauProjetPeutEtreRelance()
+	{
+		using (Programme p = new Programme())
+		{
+			savePHP php = p.Composant<savePHP>("SavePHP");
+			string url = php.url;
+			php.url = url + "hors-service/";
+			p.NouveauProjet();
+			Assert.True(Hote.Trouver("PanneauAccueil").activeSelf);
+			php.url = url;
+			p.Executer("call Accueil accueil.nouveauProjet");
+			Assert.Single(p.Serveur.Projets);
+			Assert.False(Hote.Trouver("PanneauAccueil").activeSelf);
+		}
+	}
+
 	[Fact]
 	public void UnTelephoneConnuMontreLeRenvoiDesCodes()
 	{
@@ -126,6 +144,24 @@ public class ProjetTests
 			Assert.Equal("off", Programme.Texte("ToggleVolley"));
 			Assert.Equal("1 [Version de Base | Variante 1 du " + Aujourdhui + "]", Programme.Texte("DropdownVariantes"));
 			Assert.EndsWith(" v.1", Programme.Texte("CartoucheCodeProjet"));
+		}
+	}
+
+	// une réponse vide pour la piste : le projet s'ouvre quand même, avec ses autres parties
+	[Fact]
+	public void UnProjetSOuvreSansSaPiste()
+	{
+		using (Programme p = new Programme())
+		{
+			p.NouveauProjet();
+			p.Executer("call PalissadeHaut palissade.switchBVolley false", "call SavePHP savePHP.sauvegardeProjet", "call Global Global.restartGame");
+			p.Serveur.Projets[0].parties["Piste.php"].Clear();
+			p.Executer("type TextCode " + p.Serveur.Projets[0].code, "call SavePHP savePHP.testCode false");
+			Assert.False(Hote.Trouver("PanneauAccueil").activeSelf);
+			Assert.Equal("off", Programme.Texte("ToggleVolley"));
+			poteau[] poteaux = Hote.Trouver("PalissadeHaut").GetComponentsInChildren<poteau>();
+			Assert.NotEmpty(poteaux);
+			Assert.DoesNotContain(poteaux, x => x.bVolley);
 		}
 	}
 

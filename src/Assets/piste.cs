@@ -69,8 +69,8 @@ public class piste : MonoBehaviour
 	
 	void calculAB()
 	{
-		longueurPF = longueurTerrain + securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste;
-		largeurPF = largeurTerrain + securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste;
+		longueurPF = longueurTerrain + 2 * (securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste);
+		largeurPF = largeurTerrain + 2 * (securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste);
 		
 		if(longueurPF > longueurPFMax)
 		{
@@ -440,20 +440,21 @@ public class piste : MonoBehaviour
 	{
 		PFLibre = GameObject.Find("TogglePFFigee").GetComponent<Toggle>().isOn;
 		if (!PFLibre) {
-			longueurPF = centimetres("inputlLongueurPF");
-			largeurPF = centimetres("inputlLargeurPF");
+			longueurPF = centimetres("inputlLongueurPF", longueurPF);
+			largeurPF = centimetres("inputlLargeurPF", largeurPF);
 		}
-		longueurTerrain = centimetres("inputlLongueurTerrain");
-		largeurTerrain = centimetres("inputlLargeurTerrain");
+		longueurTerrain = centimetres("inputlLongueurTerrain", longueurTerrain);
+		largeurTerrain = centimetres("inputlLargeurTerrain", largeurTerrain);
 		QuartOuDemi = GameObject.Find("Toggle14cercle").GetComponent<Toggle>().isOn;
-		nbCouloirs = GameObject.Find("TogglePisteAthlé").GetComponent<Toggle>().isOn ? int.Parse(GameObject.Find("inputNbCouloirs").GetComponent<InputField>().text) : 0;
+		int couloirs;
+		nbCouloirs = GameObject.Find("TogglePisteAthlé").GetComponent<Toggle>().isOn ? (int.TryParse(GameObject.Find("inputNbCouloirs").GetComponent<InputField>().text, out couloirs) ? couloirs : nbCouloirs) : 0;
 		foreach (int largeur in new int[] { 70, 80, 90, 100 }) {
 			if (GameObject.Find("Toggle" + largeur + "cm").GetComponent<Toggle>().isOn) {
 				largeurCouloirs = largeur;
 			}
 		}
-		securiteInterieurPiste = centimetres("inputSecuriteInt");
-		securiteAutourPiste = centimetres("inputSecuriteExt");
+		securiteInterieurPiste = centimetres("inputSecuriteInt", securiteInterieurPiste);
+		securiteAutourPiste = centimetres("inputSecuriteExt", securiteAutourPiste);
 		Global.bRemplirPiste = GameObject.Find("ToggleRemplissagePiste").GetComponent<Toggle>().isOn;
 		palissade palissadeHaut = GameObject.Find("PalissadeHaut").GetComponent<palissade>();
 		palissadeHaut.majLigne();
@@ -461,10 +462,11 @@ public class piste : MonoBehaviour
 		construirePiste();
 	}
 
-	// un champ du panneau, en mètres, converti en cm
-	private int centimetres(string nomChamp)
+	// un champ du panneau, en mètres, converti en cm ; vide ou illisible, la valeur reste
+	private int centimetres(string nomChamp, int valeur)
 	{
-		return Mathf.RoundToInt(float.Parse(GameObject.Find(nomChamp).GetComponent<InputField>().text) * 100.0f);
+		float metres;
+		return float.TryParse(GameObject.Find(nomChamp).GetComponent<InputField>().text, out metres) ? Mathf.RoundToInt(metres * 100.0f) : valeur;
 	}
 
 	public void changerLongueurTerrain(int longueur)

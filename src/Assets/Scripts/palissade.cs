@@ -640,13 +640,13 @@ public class palissade : MonoBehaviour {
 						} 
 						
 					} else { //PMR
-						if (Global.hauteurCadresDefaut0 >=3) {
+						if ((ligneActu==0 ? Global.hauteurCadresDefaut0 : Global.hauteurCadresDefaut1) >=3) {
 							monPrefab.transform.GetChild(2).gameObject.SetActive(true);
 							taillePrecAccessoire=3;
 							if (poteauPre.taille > taillePrecAccessoire) {
 								poteauPre.bPoteauCoteAccessoire3m = true;
 							}
-						} else if (Global.hauteurCadresDefaut0 == 2) {
+						} else if ((ligneActu==0 ? Global.hauteurCadresDefaut0 : Global.hauteurCadresDefaut1) == 2) {
 							poteauPre.bPoteauCoteAccessoire2m = true;
 						} else {
 							poteauPre.bPoteauCoteAccessoire1m = true;
@@ -1839,7 +1839,7 @@ public class palissade : MonoBehaviour {
 							//grilles standards, inox ou outdooor
 							grillePortail.changeMesh (-1);
 						} else {
-							grillePortail.lancerChangeMateriau(0);
+							grillePortail.lancerChangeMateriau(Global.typeGrille);
 						}
 					}
 					
@@ -2040,7 +2040,7 @@ public class palissade : MonoBehaviour {
 			
 			RazLigne(tableauTrans);
 		} else {
-			if (nomAccessoire.Contains("Poubelle") || nomAccessoire.Contains("Banc")) {
+			if (nomAccessoire.Contains("Poubelle") || nomAccessoire.Contains("Velo") || nomAccessoire.Contains("Banc")) {
 				countNbPoubelles--;
 				if (countNbPoubelles == 0) {
 					if (ligneActu==0) {

@@ -434,6 +434,11 @@ public class savePHP : MonoBehaviour {
 		Debug.Log (www.text);
 		string text = www.text;
 		string[] received_data = Regex.Split (text, "///");
+		if (received_data.Length < 3) {
+			Debug.Log ("ECHEC");
+			Global.bBloquerNouveau = false;
+			yield break;
+		}
 		bool bValider = true;
 		if (received_data [1] == "true") {
 			bValider = false;
@@ -582,7 +587,7 @@ public class savePHP : MonoBehaviour {
 		Debug.Log (www.text + " , " + urlEnvoyee);
 		string[] retours = Regex.Split (www.text, "---");
 
-		if (retours [0] != "FAIL") {
+		if (retours.Length > 1) {
 			Debug.Log (retours [0]);
 			accueil.id_projet = int.Parse (retours [1]);
 			accueil.id_parent = int.Parse (retours [0]);
@@ -604,8 +609,8 @@ public class savePHP : MonoBehaviour {
 		WWW www = new WWW(urlEnvoyee, rawData, headers);
 		yield return www;
 		Debug.Log (www.text);
-		if (www.text != "FAIL") {
-			string[] received_data = Regex.Split (www.text, "/-/");
+		string[] received_data = Regex.Split (www.text, "/-/");
+		if (received_data.Length > 12) {
 			piste.longueurPF = int.Parse (string.Empty + received_data [0]);
 			piste.largeurPF = int.Parse (string.Empty + received_data [1]);
 			piste.longueurTerrain = int.Parse (string.Empty + received_data [2]);
@@ -665,8 +670,8 @@ public class savePHP : MonoBehaviour {
 		WWW www = new WWW(urlEnvoyee, rawData, headers);
 		yield return www;
 		Debug.Log (www.text);
-		if (www.text != "FAIL") {
-			string[] received_data = Regex.Split (www.text, "/-/");
+		string[] received_data = Regex.Split (www.text, "/-/");
+		if (received_data.Length > 5) {
 			accueil.ville = received_data[0];
 			accueil.CodePostal = received_data[1];
 			if(received_data[2].Length >= 10){
@@ -697,8 +702,8 @@ public class savePHP : MonoBehaviour {
 		WWW www = new WWW(urlEnvoyee, rawData, headers);
 		yield return www;
 		Debug.Log (www.text);
-		if (www.text != "FAIL") {
-			string[] received_data = Regex.Split (www.text, "/-/");
+		string[] received_data = Regex.Split (www.text, "/-/");
+		if (received_data.Length > 37) {
 			Global.bVolley = stringToBool(received_data[0]);
 			Global.bButBresilienGauche = stringToBool(received_data[1]);
 			Global.bButBresilienDroite = stringToBool(received_data[2]);

@@ -695,9 +695,9 @@ public class Global : MonoBehaviour
 		bDragAccessoireLache = false;
 		iAccessoirePalissade = 0;
 		CapteurReceptionAccessoire = null;
-		butGaucheRemplissageCoteGauche = 0;
-		butGaucheRemplissageCoteDroite = 0;
-		butDroiteRemplissageCoteGauche = 0;
+		butGaucheRemplissageCoteGauche = 2;
+		butGaucheRemplissageCoteDroite = 2;
+		butDroiteRemplissageCoteGauche = 2;
 		butDroiteRemplissageCoteDroite = 4;
 		butGaucheRemplissageHaut = 0;
 		butGaucheRemplissageBas = 0;
@@ -759,9 +759,9 @@ public class Global : MonoBehaviour
 		bDragAccessoireLache = false;
 		iAccessoirePalissade = 0;
 		CapteurReceptionAccessoire = null;
-		butGaucheRemplissageCoteGauche = 0;
-		butGaucheRemplissageCoteDroite = 0;
-		butDroiteRemplissageCoteGauche = 0;
+		butGaucheRemplissageCoteGauche = 2;
+		butGaucheRemplissageCoteDroite = 2;
+		butDroiteRemplissageCoteGauche = 2;
 		butDroiteRemplissageCoteDroite = 4;
 		butGaucheRemplissageHaut = 0;
 		butGaucheRemplissageBas = 0;

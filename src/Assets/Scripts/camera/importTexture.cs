@@ -68,6 +68,9 @@ public class importTexture : MonoBehaviour {
 	{
 		print("File browser window was closed");
 
+		scriptglobal.switchBAccessoiresEffacables (bActuAccessoireEffacable);
+		bActuAccessoireEffacable = false;
+
 		cameraMain.enabled = true;
 		cameraMain.GetComponent<Camera>().enabled = true;
 
@@ -148,7 +151,7 @@ public class importTexture : MonoBehaviour {
 			else
 			{
 				monSprite = pixelBleu;
-
+				scriptglobal.switchBAccessoiresEffacables (bActuAccessoireEffacable || Global.bAccessoiresEffacables);
 
 				camVillage.gameObject.SetActive (false);
 				camVille.gameObject.SetActive (false);
@@ -271,6 +274,7 @@ public class importTexture : MonoBehaviour {
 			if(wwwImage.texture != null)
 			{
 
+			Destroy (matexture);
 			matexture = wwwImage.texture;
 
 			monSprite = Sprite.Create(matexture, new Rect(0, 0, matexture.width, matexture.height), new Vector2(0.5f, 0.5f), 128);

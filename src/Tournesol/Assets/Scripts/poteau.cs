@@ -335,8 +335,9 @@ public class poteau : MonoBehaviour {
 				gameObject.transform.GetChild (2).gameObject.SetActive (false);
 				gameObject.transform.GetChild (3).gameObject.SetActive (false);
 				gameObject.transform.GetChild (4).gameObject.SetActive (false);
-				boxcol.size = new Vector3 (0.5f, 0.5f, 6.1f);
-				boxcol.center = new Vector3 (0.0f, 0.0f, 3.55f);
+				gameObject.transform.GetChild (5).gameObject.SetActive (false);
+				boxcol.size = new Vector3 (0.5f, 0.5f, 1.1f);
+				boxcol.center = new Vector3 (0.0f, 0.0f, 0.55f);
 			}
 		}
 	}

@@ -253,7 +253,10 @@ public class fronton : MonoBehaviour {
 		}else {
 			return;
 		}
-		construireLigne ();
+		// deux poteaux à 50 cm : RazLigne a vidé le tableau, la ligne ne se construit pas
+		if (tabConstruction [1] != null) {
+			construireLigne ();
+		}
 	}
 
 	void remplirFronton(ArrayList tabPoteauxInter, int indicePoteau, int poteauButRef)
