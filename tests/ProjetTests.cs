@@ -121,6 +121,14 @@ public class ProjetTests
 			Assert.True(Hote.Trouver("PanelAlertes/AlerteSave").activeSelf);
 			Assert.EndsWith(" v.0", Programme.Texte("CartoucheCodeProjet"));
 
+			// sans réponse du serveur, pas de variante
+			savePHP php = p.Composant<savePHP>("SavePHP");
+			string url = php.url;
+			php.url = url + "hors-service/";
+			p.Executer("call SavePHP savePHP.sauvegardeProjet");
+			Assert.Single(p.Serveur.Projets);
+			php.url = url;
+
 			p.Executer("call SavePHP savePHP.sauvegardeProjet");
 			Assert.Equal(2, p.Serveur.Projets.Count);
 			Assert.Equal(projet.id, p.Serveur.Projets[1].idParent);

@@ -515,7 +515,7 @@ public class savePHP : MonoBehaviour {
 		bool bValider = true;
 		if (received_data [0] == "ERREUR") {
 			Debug.Log ("erreur création variante");
-		} else if (received_data [1] != null) {
+		} else if (received_data.Length > 1) {
 			accueil.id_projet = int.Parse (string.Empty + received_data [1]);
 			List<string> tabSOption = new List<string>();
 			btnSauvegarder.interactable = true;
