@@ -38,6 +38,16 @@ public class ProjetTests
 		return etat;
 	}
 
+	// le serveur ne répond plus (chaque .php en 404, sans texte) le temps de l'action
+	static void SansServeur(Programme p, Action action)
+	{
+		savePHP php = p.Composant<savePHP>("SavePHP");
+		string url = php.url;
+		php.url = url + "hors-service/";
+		action();
+		php.url = url;
+	}
+
 	[Fact]
 	public void UnNouveauProjetOuvreLArene()
 	{
@@ -75,12 +85,8 @@ public class ProjetTests
 	{
 		using (Programme p = new Programme())
 		{
-			savePHP php = p.Composant<savePHP>("SavePHP");
-			string url = php.url;
-			php.url = url + "hors-service/";
-			p.NouveauProjet();
+			SansServeur(p, p.NouveauProjet);
 			Assert.True(Hote.Trouver("PanneauAccueil").activeSelf);
-			php.url = url;
 			p.Executer("call Accueil accueil.nouveauProjet");
 			Assert.Single(p.Serveur.Projets);
 			Assert.False(Hote.Trouver("PanneauAccueil").activeSelf);
@@ -122,12 +128,8 @@ public class ProjetTests
 			Assert.EndsWith(" v.0", Programme.Texte("CartoucheCodeProjet"));
 
 			// sans réponse du serveur, pas de variante
-			savePHP php = p.Composant<savePHP>("SavePHP");
-			string url = php.url;
-			php.url = url + "hors-service/";
-			p.Executer("call SavePHP savePHP.sauvegardeProjet");
+			SansServeur(p, () => p.Executer("call SavePHP savePHP.sauvegardeProjet"));
 			Assert.Single(p.Serveur.Projets);
-			php.url = url;
 
 			p.Executer("call SavePHP savePHP.sauvegardeProjet");
 			Assert.Equal(2, p.Serveur.Projets.Count);
