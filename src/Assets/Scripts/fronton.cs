@@ -153,13 +153,11 @@ public class fronton : MonoBehaviour {
 
 	void setCasesButs()
 	{
-		int iCase50;
 		int nbCasesButsPlus = 5;
 		int nbCasesButsMoins = 5;
-		iCase50 = case50;
 
-		int iBorne1 = iCase50 - nbCasesButsMoins;
-		int iBorne2 = iCase50 + nbCasesButsPlus + 1;
+		int iBorne1 = case50 - nbCasesButsMoins;
+		int iBorne2 = case50 + nbCasesButsPlus + 1;
 
 		for (int i = iBorne1; i < iBorne2; i++) {
 			tabConstruction [i] = tabBase [case50];
@@ -174,8 +172,7 @@ public class fronton : MonoBehaviour {
 			Global.angleType = 0;
 		}
 
-		int ligneActuAngle = Global.angleType;
-		switch (ligneActuAngle)
+		switch (Global.angleType)
 		{
 		case 0:
 			tabConstruction [1] = "poteau1";
@@ -224,32 +221,32 @@ public class fronton : MonoBehaviour {
 
 	void remplirIntervalles()
 	{
-		ArrayList a = new ArrayList ();
-		ArrayList b = new ArrayList ();
+		ArrayList tabIndice = new ArrayList ();
+		ArrayList tabIndiceInverse = new ArrayList ();
 		int[] indicesButs = new int[2];
 		int iIndexCaseBut = 0;
 		for (int i = 1; i < tabConstruction.Length; i++) {
 			if ((tabConstruction [i] == "poteau1") || (tabConstruction [i] == "poteauBut")) {
-				a.Add (i);
-				b.Add (i);
+				tabIndice.Add (i);
+				tabIndiceInverse.Add (i);
 				if (tabConstruction [i] == "poteauBut") {
-				    indicesButs [iIndexCaseBut] = a.Count - 1;
+				    indicesButs [iIndexCaseBut] = tabIndice.Count - 1;
 					iIndexCaseBut++;
 				}
 			}
 		}
 
 		if (indicesButs [0] != 0) {
-			b.Reverse ();
-			int iIndiceReel = b.IndexOf (a [indicesButs [0]]);
+			tabIndiceInverse.Reverse ();
+			int iIndiceReel = tabIndiceInverse.IndexOf (tabIndice [indicesButs [0]]);
 		
-			remplirFronton (b, iIndiceReel, 0);
+			remplirFronton (tabIndiceInverse, iIndiceReel, 0);
 		} else {
 			return;
 		}
 
 		if (indicesButs [1] != 0) {
-			remplirFronton (a, indicesButs [1], 1);
+			remplirFronton (tabIndice, indicesButs [1], 1);
 		}else {
 			return;
 		}
@@ -391,11 +388,11 @@ public class fronton : MonoBehaviour {
 		string stringPrecedent = string.Empty;
 		posObjets = 0;
 
-		float popoRef = palissadeRef.GetComponent<palissade> ().posObjets;
+		float posObjetsPalissade = palissadeRef.GetComponent<palissade> ().posObjets;
 		float posX;
 		posX = palissadeRef.transform.position.x;
 
-		float espaceEntrePalis = popoRef / 2f;
+		float espaceEntrePalis = posObjetsPalissade / 2f;
 
 		int iPositionAvecAngle = 0;
 		int iLargeur = largeurArrondie;
@@ -418,16 +415,14 @@ public class fronton : MonoBehaviour {
 			if (!tabConstruction[n].Contains("Angle")) {
             	if (stringPrecedent != tabConstruction[n]) {
                 stringPrecedent = tabConstruction[n];
-                float popo = int.Parse(Global.tailleObjets[tabConstruction[n]].ToString()) * 0.01f;
+                float taille = int.Parse(Global.tailleObjets[tabConstruction[n]].ToString()) * 0.01f;
 
 					GameObject o =  (GameObject)Instantiate(Resources.Load("objets/" + tabConstruction[n]), new Vector3(0f, 0f, -posObjets), Quaternion.Euler(-90f, -90f, 0f)); 
 					o.transform.parent = gameObject.transform;
 					if (tabConstruction[n].Contains("but")) {
 						butFronton = o;
-					    # region but
 						but b = o.GetComponentInChildren<but>();
 						b.majPareFilet();				
-				        #endregion but
 					} else {
 						Global.ChangeLayers(o, "Frontons");
 						if (tabConstruction[n].Contains ("grille")) {
@@ -470,8 +465,7 @@ public class fronton : MonoBehaviour {
 					}
 
 					if (!tabConstruction[n].Contains("poteau")) {				
-                    float newPopo = popo;
-                    	posObjets += newPopo;
+                    	posObjets += taille;
 
 						if (posObjets > (largeurArrondie + 50) / 100f) {
 						RazLigne ();
@@ -605,11 +599,11 @@ public class fronton : MonoBehaviour {
 	public void majInfos()
 	{
 		if (!Global.bRechargeUI) {
-		float iFAngle = 0f;
+		float fAngle = 0f;
 		if (Global.angleType == 1) {
-			iFAngle = 2f * (int.Parse (Global.tailleObjets ["grilleAngleRond"].ToString ()) / 100f);
+			fAngle = 2f * (int.Parse (Global.tailleObjets ["grilleAngleRond"].ToString ()) / 100f);
 		} else if (Global.angleType == 2) {
-			iFAngle = 2f *(int.Parse (Global.tailleObjets ["grilleAngleDroit"].ToString ()) / 100f);
+			fAngle = 2f *(int.Parse (Global.tailleObjets ["grilleAngleDroit"].ToString ()) / 100f);
 		}
 
 			int iOffsetLargeur = 0;
@@ -640,40 +634,40 @@ public class fronton : MonoBehaviour {
 			}
 
 			int iDepasse = Mathf.Max(Global.accessoireDepassePisteHaut, iOffsetLargeur) + Mathf.Max(Global.accessoireDepassePisteBas, iOffsetLargeur);
-			float iLargeurTotale = posObjets + iFAngle + iDepasse / 100f;
+			float fLargeurTotale = posObjets + fAngle + iDepasse / 100f;
 
-			float iLargeurTotaleSansAngle = posObjets + iFAngle;
+			float fLargeurTotaleSansAngle = posObjets + fAngle;
 			int iLargeurTotaleSansAngleReelle;
-			iLargeurTotaleSansAngleReelle = int.Parse(Mathf.RoundToInt ((posObjets + iFAngle)*100f).ToString());
+			iLargeurTotaleSansAngleReelle = Mathf.RoundToInt ((posObjets + fAngle)*100f);
 			iLargeurTotaleSansAngleReelle += iOffsetLargeur * 2;
-			GameObject.Find ("ValueLargeur").GetComponent<Text> ().text = iLargeurTotaleSansAngle + " m";
-			GameObject.Find ("CartoucheLargeurTerrain").GetComponent<Text> ().text = "- " + iLargeurTotaleSansAngle + " m";
+			GameObject.Find ("ValueLargeur").GetComponent<Text> ().text = fLargeurTotaleSansAngle + " m";
+			GameObject.Find ("CartoucheLargeurTerrain").GetComponent<Text> ().text = "- " + fLargeurTotaleSansAngle + " m";
 
 			piste p = FindObjectOfType (typeof(piste)) as piste;
 
 			if (p.PFLibre) {
 				if (p.nbCouloirs > 0) {
-					iLargeurTotale = iLargeurTotale + p.securiteAutourPiste * 2f / 100f + p.securiteInterieurPiste * 2f / 100f;
-					iLargeurTotale = iLargeurTotale + 2 * p.nbCouloirs * p.largeurCouloirs/ 100f;
+					fLargeurTotale = fLargeurTotale + p.securiteAutourPiste * 2f / 100f + p.securiteInterieurPiste * 2f / 100f;
+					fLargeurTotale = fLargeurTotale + 2 * p.nbCouloirs * p.largeurCouloirs/ 100f;
 
 				} else {
-					iLargeurTotale += p.securiteAutourPiste * 2f / 100f;
+					fLargeurTotale += p.securiteAutourPiste * 2f / 100f;
 				}
 
-				GameObject.Find ("inputlLargeurPF").GetComponent<InputField> ().text = "" + iLargeurTotale;
+				GameObject.Find ("inputlLargeurPF").GetComponent<InputField> ().text = "" + fLargeurTotale;
 
 				GameObject gVLPF = GameObject.Find ("ValueLargeurPF");
 				if (gVLPF != null) {
-					gVLPF.GetComponent<Text> ().text = "" + iLargeurTotale + " m";
+					gVLPF.GetComponent<Text> ().text = "" + fLargeurTotale + " m";
 				}
 
 				GameObject gCLPF = GameObject.Find ("CartoucheLargeurPF");
 				if (gCLPF != null) {
-					gCLPF.GetComponent<Text> ().text = "- " + iLargeurTotale + " m";
+					gCLPF.GetComponent<Text> ().text = "- " + fLargeurTotale + " m";
 				}
 
 
-			  p.changerLargeurTerrain (int.Parse (Mathf.RoundToInt ((iLargeurTotale) * 100f).ToString ()), iLargeurTotaleSansAngleReelle);
+			  p.changerLargeurTerrain (Mathf.RoundToInt (fLargeurTotale * 100f), iLargeurTotaleSansAngleReelle);
 			}else {
 				
 				string sLargeurPF = GameObject.Find ("inputlLargeurPF").GetComponent<InputField> ().text;
@@ -741,7 +735,7 @@ public class fronton : MonoBehaviour {
 
 		grille[] gs = gameObject.transform.GetComponentsInChildren<grille> ();
 		foreach (grille g in gs) {
-			if (g.niveau == 1 && g.niveau == 1) {
+			if (g.niveau == 1) {
 				g.changeHauteur (iHauteur, true);
 			}
 		}
@@ -1001,13 +995,13 @@ public class fronton : MonoBehaviour {
 					}
 
 
-					GameObject o = (GameObject)Instantiate (Resources.Load ("objets/blocCapteur"), new Vector3 (positionX - addDistance, 0f, (float)i * 0.25f - 0.25f - decalPoteauPalissade - posObjets / 2f), Quaternion.Euler (0f, 90f, 0f));
+					GameObject o = (GameObject)Instantiate (Resources.Load ("objets/blocCapteur"), new Vector3 (positionX - addDistance, 0f, i * 0.25f - 0.25f - decalPoteauPalissade - posObjets / 2f), Quaternion.Euler (0f, 90f, 0f));
 					o.GetComponentInChildren<capteurAccessoire> ().indiceBloc = i;
 
 					o.transform.parent = ConteneurCapteursPoubelle.transform;
 					Global.ChangeLayers (o, "Frontons");
 
-					GameObject o2 = (GameObject)Instantiate (Resources.Load ("objets/blocCapteur"), new Vector3 (positionX - addDistance, 0f, (float)i * 0.25f - 0.25f - decalPoteauPalissade - posObjets / 2f), Quaternion.Euler (0f, 90f, 0f));
+					GameObject o2 = (GameObject)Instantiate (Resources.Load ("objets/blocCapteur"), new Vector3 (positionX - addDistance, 0f, i * 0.25f - 0.25f - decalPoteauPalissade - posObjets / 2f), Quaternion.Euler (0f, 90f, 0f));
 					o2.GetComponentInChildren<capteurAccessoire> ().indiceBloc = i;
 					o2.transform.parent = ConteneurCapteursVelo.transform;
 					Global.ChangeLayers (o2, "Frontons");
