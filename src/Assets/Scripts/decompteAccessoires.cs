@@ -905,7 +905,7 @@ public class decompteAccessoires : MonoBehaviour
 			DateTime.Now.ToString ("ss")
 		);	
 		
-		string file = this.filePath + "" + this.fileName;
+		string file = this.filePath + this.fileName;
 		if (System.IO.File.Exists (file)) {
 			Debug.Log (file + " existe déjà.");
 			return;
@@ -1137,7 +1137,7 @@ public class decompteAccessoires : MonoBehaviour
 			numDevis
 			);	
 		
-			string file = this.filePath + "" + this.fileName;
+			string file = this.filePath + this.fileName;
 		
 		this.sr = new System.IO.StreamWriter (file);
 		

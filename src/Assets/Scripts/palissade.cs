@@ -1071,7 +1071,7 @@ public class palissade : MonoBehaviour {
 				}
 				
 				//en cm pour le terrain virtuel
-				scriptPiste1.changerLongueurTerrain(int.Parse(((Mathf.RoundToInt(longueurTotale*100)).ToString())));
+				scriptPiste1.changerLongueurTerrain(Mathf.RoundToInt(longueurTotale*100));
 				
 			} else {
 				string longueurString = GameObject.Find("inputlLongueurPF").GetComponent<InputField>().text;
@@ -1324,7 +1324,7 @@ public class palissade : MonoBehaviour {
 			string tempString = temp.GetComponent<Text>().text.Substring(0,temp.GetComponent<Text>().text.Length-2);
 			float currentLongueurTerrain = float.Parse(tempString);
 
-			if (currentLongueurTerrain/1 >= scriptPiste.checkLongueurMinButBr(valeur)) {
+			if (currentLongueurTerrain >= scriptPiste.checkLongueurMinButBr(valeur)) {
 				Global.angleType = valeur;
 				majLigne();
 				palissadeBas.majLigne();

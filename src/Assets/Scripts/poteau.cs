@@ -94,8 +94,7 @@ public class poteau : MonoBehaviour {
 				changeHauteur (finalHauteur);
 			} else {
 				if(!Global.bAnglesDansPalissade){
-				int hauteurTemp = hauteur;
-				changeHauteur (hauteurTemp);}else{
+				changeHauteur (hauteur);}else{
 				int finalHauteur = Mathf.Max (hauteur, Global.hauteurCadresDefaut0);
 
 				changeHauteur (finalHauteur);}
@@ -106,8 +105,7 @@ public class poteau : MonoBehaviour {
 				changeHauteur (finalHauteur);
 			} else {
 				if(!Global.bAnglesDansPalissade){
-				int hauteurTemp =  hauteur;
-				changeHauteur (hauteurTemp);
+				changeHauteur (hauteur);
 				}else{
 				int finalHauteur = Mathf.Max (hauteur, Global.hauteurCadresDefaut1);
 				
@@ -231,7 +229,7 @@ public class poteau : MonoBehaviour {
 	public void changeHauteur(int hauteur){
 		if (!bFigé) {
 			taille = hauteur;
-			BoxCollider boxcol = gameObject.GetComponent<BoxCollider> () as BoxCollider;
+			BoxCollider boxcol = gameObject.GetComponent<BoxCollider> ();
 			if (hauteur == 1) {
 				poteauActif = gameObject.transform.GetChild (0).gameObject;
 				poteauActif.SetActive (true);
@@ -347,7 +345,7 @@ public class poteau : MonoBehaviour {
 			hauteur = 2;
 		}
 		taille = hauteur;
-		BoxCollider boxcol = gameObject.GetComponent<BoxCollider> () as BoxCollider;
+		BoxCollider boxcol = gameObject.GetComponent<BoxCollider> ();
 
 		if (hauteur == 2) {
 			poteauActif = gameObject.transform.GetChild(0).gameObject;
@@ -511,22 +509,22 @@ public class poteau : MonoBehaviour {
 				if (Global.angleType > 0 && !Global.bAnglesDansPalissade) {
 					hauteurPB = Global.hauteurPareBallonDefaut2;
 					hauteurPBCadres[0] = GameObject.Find ("PalissadeHaut").GetComponent<palissade> ().premiereGrille.taille;
-					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);;
+					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);
 				} else {
 					hauteurPB = Mathf.Max (Global.hauteurPareBallonDefaut2, Global.hauteurPareBallonDefaut0);
 					hauteurPBCadres[0] = GameObject.Find ("PalissadeHaut").GetComponent<palissade> ().premiereGrille.taille;
-					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);;
+					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);
 				}
 
 			} else if (iDernierPremier == 1) {
 				if (Global.angleType > 0 && !Global.bAnglesDansPalissade) {
 					hauteurPB = Global.hauteurPareBallonDefaut2;
 					hauteurPBCadres[1] = GameObject.Find ("palissadeBas").GetComponent<palissade> ().premiereGrille.taille;
-					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);;
+					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);
 				} else {
 					hauteurPB = Mathf.Max (Global.hauteurPareBallonDefaut2, Global.hauteurPareBallonDefaut1);// le bas du fronton gauche ==> palissade du bas
 					hauteurPBCadres[1] = GameObject.Find ("palissadeBas").GetComponent<palissade> ().premiereGrille.taille;
-					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);;
+					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);
 				}
 			} else {
 				hauteurPB = Global.hauteurPareBallonDefaut2;
@@ -541,22 +539,22 @@ public class poteau : MonoBehaviour {
 				if (Global.angleType > 0 && !Global.bAnglesDansPalissade) {
 					hauteurPB = Global.hauteurPareBallonDefaut3;
 					hauteurPBCadres[0] = GameObject.Find ("PalissadeHaut").GetComponent<palissade> ().derniereGrille.taille;
-					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);;
+					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);
 				} else {
 					hauteurPB = Mathf.Max (Global.hauteurPareBallonDefaut3, Global.hauteurPareBallonDefaut0);
 					hauteurPBCadres[0] = GameObject.Find ("PalissadeHaut").GetComponent<palissade> ().derniereGrille.taille;
-					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);;
+					hauteurPBCadres[1] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, 1);
 				}
 
 			} else if (iDernierPremier == 1) {
 				if (Global.angleType > 0 && !Global.bAnglesDansPalissade) {
 					hauteurPB = Global.hauteurPareBallonDefaut3;
 					hauteurPBCadres[1] = GameObject.Find ("palissadeBas").GetComponent<palissade> ().derniereGrille.taille;
-					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);;
+					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);
 				} else {
 					hauteurPB = Mathf.Max (Global.hauteurPareBallonDefaut3, Global.hauteurPareBallonDefaut1);// le bas du fronton droite ==> palissade du bas
 					hauteurPBCadres[1] = GameObject.Find ("palissadeBas").GetComponent<palissade> ().derniereGrille.taille;
-					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);;
+					hauteurPBCadres[0] = paliFrontonObjet.GetComponent<fronton>().getHauteurPrecNextGrille(indice, -1);
 				}
 			} else {
 				hauteurPB = Global.hauteurPareBallonDefaut3;

@@ -446,7 +446,7 @@ public class savePHP : MonoBehaviour {
 		if (received_data [2] != null) {
 			codeProjet = received_data [2];
 		}
-		accueil.id_projet = int.Parse (string.Empty + received_data [0]);
+		accueil.id_projet = int.Parse (received_data [0]);
 		accueil.id_parent = accueil.id_projet;
 		scriptGlobal.bNouveauPasEnregistre = true;
 		majUI (0);
@@ -478,7 +478,7 @@ public class savePHP : MonoBehaviour {
 						accueil.tabIdVariantes.Add (accueil.id_parent);
 						accueil.tabDatesVariantes.Add (string.Empty);
 					}
-					accueil.tabIdVariantes.Add (int.Parse (string.Empty + received_data2 [0]));
+					accueil.tabIdVariantes.Add (int.Parse (received_data2 [0]));
 					accueil.tabDatesVariantes.Add (received_data2 [1]);
 				}
 			}
@@ -516,7 +516,7 @@ public class savePHP : MonoBehaviour {
 		if (received_data [0] == "ERREUR") {
 			Debug.Log ("erreur création variante");
 		} else if (received_data.Length > 1) {
-			accueil.id_projet = int.Parse (string.Empty + received_data [1]);
+			accueil.id_projet = int.Parse (received_data [1]);
 			List<string> tabSOption = new List<string>();
 			btnSauvegarder.interactable = true;
 			//rajout de la version de base
@@ -611,20 +611,20 @@ public class savePHP : MonoBehaviour {
 		Debug.Log (www.text);
 		string[] received_data = Regex.Split (www.text, "/-/");
 		if (received_data.Length > 12) {
-			piste.longueurPF = int.Parse (string.Empty + received_data [0]);
-			piste.largeurPF = int.Parse (string.Empty + received_data [1]);
-			piste.longueurTerrain = int.Parse (string.Empty + received_data [2]);
-			piste.largeurTerrain = int.Parse (string.Empty + received_data [3]);
-			piste.longueurPFMax = int.Parse (string.Empty + received_data [4]);
-			piste.largeurPFMax = int.Parse (string.Empty + received_data [5]);
-			piste.nbCouloirs = int.Parse (string.Empty + received_data [6]);
-			piste.nbCouloirsPrec = int.Parse (string.Empty + received_data [6]);
-			piste.largeurCouloirs = int.Parse (string.Empty + received_data [7]);
-			piste.securiteAutourPiste = int.Parse (string.Empty + received_data [8]);
-			piste.securiteInterieurPiste = int.Parse (string.Empty + received_data [9]);
-			piste.PFLibre = stringToBool (string.Empty + received_data [10]);
-			piste.QuartOuDemi = stringToBool (string.Empty + received_data [11]);
-			Global.bRemplirPiste= stringToBool (string.Empty + received_data[12]);
+			piste.longueurPF = int.Parse (received_data [0]);
+			piste.largeurPF = int.Parse (received_data [1]);
+			piste.longueurTerrain = int.Parse (received_data [2]);
+			piste.largeurTerrain = int.Parse (received_data [3]);
+			piste.longueurPFMax = int.Parse (received_data [4]);
+			piste.largeurPFMax = int.Parse (received_data [5]);
+			piste.nbCouloirs = int.Parse (received_data [6]);
+			piste.nbCouloirsPrec = int.Parse (received_data [6]);
+			piste.largeurCouloirs = int.Parse (received_data [7]);
+			piste.securiteAutourPiste = int.Parse (received_data [8]);
+			piste.securiteInterieurPiste = int.Parse (received_data [9]);
+			piste.PFLibre = stringToBool (received_data [10]);
+			piste.QuartOuDemi = stringToBool (received_data [11]);
+			Global.bRemplirPiste= stringToBool (received_data[12]);
 			majUIPiste ();
 		} else {
 			Debug.Log ("ECHEC");
@@ -707,51 +707,51 @@ public class savePHP : MonoBehaviour {
 			Global.bVolley = stringToBool(received_data[0]);
 			Global.bButBresilienGauche = stringToBool(received_data[1]);
 			Global.bButBresilienDroite = stringToBool(received_data[2]);
-			Global.largeurButBresilienGauche = int.Parse (string.Empty + received_data[3]);
-			Global.largeurButBresilienDroite = int.Parse (string.Empty + received_data[4]);
-			Global.angleType = int.Parse (string.Empty + received_data[5]);
+			Global.largeurButBresilienGauche = int.Parse (received_data[3]);
+			Global.largeurButBresilienDroite = int.Parse (received_data[4]);
+			Global.angleType = int.Parse (received_data[5]);
 			Global.bPareFilet = stringToBool(received_data[6]);
-			Global.hauteurCadresDefaut0 = int.Parse (string.Empty + received_data[7]);
-			Global.hauteurCadresDefaut1 = int.Parse (string.Empty + received_data[8]);
-			Global.hauteurCadresDefaut2 = int.Parse (string.Empty + received_data[9]);
-			Global.hauteurCadresDefaut3 = int.Parse (string.Empty + received_data[10]);
+			Global.hauteurCadresDefaut0 = int.Parse (received_data[7]);
+			Global.hauteurCadresDefaut1 = int.Parse (received_data[8]);
+			Global.hauteurCadresDefaut2 = int.Parse (received_data[9]);
+			Global.hauteurCadresDefaut3 = int.Parse (received_data[10]);
 			Global.bPanierBasketLateralGauche = stringToBool(received_data[11]);
 			Global.bPanierBasketLateralDroite = stringToBool(received_data[12]);
-			Global.hauteurPanierBasketLateralGauche = int.Parse (string.Empty + received_data[13]);
-			Global.hauteurPanierBasketLateralDroite = int.Parse (string.Empty + received_data[14]);
-			Global.typeGrille = int.Parse (string.Empty + received_data[15]);
-			Global.butGaucheRemplissageCoteGauche = int.Parse (string.Empty + received_data[16]);
-			Global.butGaucheRemplissageCoteDroite = int.Parse (string.Empty + received_data[17]);
-			Global.butDroiteRemplissageCoteGauche = int.Parse (string.Empty + received_data[18]);
-			Global.butDroiteRemplissageCoteDroite = int.Parse (string.Empty + received_data[19]);
-			Global.butGaucheRemplissageHaut = int.Parse (string.Empty + received_data[20]);
-			Global.butGaucheRemplissageBas = int.Parse (string.Empty + received_data[21]);
-			Global.butDroiteRemplissageHaut = int.Parse (string.Empty + received_data[22]);
-			Global.butDroiteRemplissageBas = int.Parse (string.Empty + received_data[23]);
-			Global.hauteurPareBallonDefaut0 = int.Parse (string.Empty + received_data[24]);
-			Global.hauteurPareBallonDefaut1 = int.Parse (string.Empty + received_data[25]);
-			Global.hauteurPareBallonDefaut2 = int.Parse (string.Empty + received_data[26]);
-			Global.hauteurPareBallonDefaut3 = int.Parse (string.Empty + received_data[27]);
+			Global.hauteurPanierBasketLateralGauche = int.Parse (received_data[13]);
+			Global.hauteurPanierBasketLateralDroite = int.Parse (received_data[14]);
+			Global.typeGrille = int.Parse (received_data[15]);
+			Global.butGaucheRemplissageCoteGauche = int.Parse (received_data[16]);
+			Global.butGaucheRemplissageCoteDroite = int.Parse (received_data[17]);
+			Global.butDroiteRemplissageCoteGauche = int.Parse (received_data[18]);
+			Global.butDroiteRemplissageCoteDroite = int.Parse (received_data[19]);
+			Global.butGaucheRemplissageHaut = int.Parse (received_data[20]);
+			Global.butGaucheRemplissageBas = int.Parse (received_data[21]);
+			Global.butDroiteRemplissageHaut = int.Parse (received_data[22]);
+			Global.butDroiteRemplissageBas = int.Parse (received_data[23]);
+			Global.hauteurPareBallonDefaut0 = int.Parse (received_data[24]);
+			Global.hauteurPareBallonDefaut1 = int.Parse (received_data[25]);
+			Global.hauteurPareBallonDefaut2 = int.Parse (received_data[26]);
+			Global.hauteurPareBallonDefaut3 = int.Parse (received_data[27]);
 			Global.bAnglesDansPalissade = stringToBool(received_data[28]);
-			Global.hauteurPanierBasketGauche = int.Parse (string.Empty + received_data[29]);
+			Global.hauteurPanierBasketGauche = int.Parse (received_data[29]);
 			if (Global.hauteurPanierBasketGauche > 0) {
 				Global.bPanierBasketGauche = true;
 			}
-			Global.hauteurPanierBasketDroite = int.Parse (string.Empty + received_data[30]);
+			Global.hauteurPanierBasketDroite = int.Parse (received_data[30]);
 			if (Global.hauteurPanierBasketDroite > 0) {
 				Global.bPanierBasketDroite = true;
 			}
-			Global.bPlatine = stringToBool(string.Empty + received_data[31]);
-			Global.bEntretoiseVisible = stringToBool(string.Empty + received_data[32]);
-			Global.nbSave = int.Parse (string.Empty + received_data [33]);
+			Global.bPlatine = stringToBool(received_data[31]);
+			Global.bEntretoiseVisible = stringToBool(received_data[32]);
+			Global.nbSave = int.Parse (received_data [33]);
 			string cartouche = GameObject.Find ("CartoucheCodeProjet").GetComponent<Text> ().text;
 			string[] splitexte = Regex.Split (cartouche, " v.");
 			GameObject.Find ("CartoucheCodeProjet").GetComponent<Text> ().text = splitexte [0] + " v." + dropVariantes.value;
 
-			Global.bButPanierBasketPrincipalGauche = stringToBool(string.Empty + received_data [34]);
-			Global.bButPanierBasketPrincipalDroite = stringToBool(string.Empty + received_data [35]);
-			Global.bGrilleHauteButGauche = stringToBool(string.Empty + received_data [36]);
-			Global.bGrilleHauteButDroite = stringToBool(string.Empty + received_data [37]);
+			Global.bButPanierBasketPrincipalGauche = stringToBool(received_data [34]);
+			Global.bButPanierBasketPrincipalDroite = stringToBool(received_data [35]);
+			Global.bGrilleHauteButGauche = stringToBool(received_data [36]);
+			Global.bGrilleHauteButDroite = stringToBool(received_data [37]);
 
 			majUIGlobales();
 			scriptAccueil.ouvrirAppli ();
@@ -966,19 +966,19 @@ public class savePHP : MonoBehaviour {
 			string[] received_data = Regex.Split (www.text, "/-/");
 			if (www.text != string.Empty) {
 				scriptCouleurs.selectionnerObjet (2);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [0]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [0]));
 				scriptCouleurs.selectionnerObjet (1);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [1]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [1]));
 				scriptCouleurs.selectionnerObjet (3);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [2]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [2]));
 				scriptCouleurs.selectionnerObjet (4);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [3]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [3]));
 				scriptCouleurs.selectionnerObjet (6);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [4]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [4]));
 				scriptCouleurs.selectionnerObjet (5);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [5]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [5]));
 				scriptCouleurs.selectionnerObjet (7);
-				scriptCouleurs.changeCouleur (int.Parse (string.Empty + received_data [6]));
+				scriptCouleurs.changeCouleur (int.Parse (received_data [6]));
 			}
 		} else {
 			Debug.Log ("ECHEC");

@@ -418,7 +418,7 @@ public class Global : MonoBehaviour
 			canvasAlertes.alpha = 1.0f;
 			canvasAlertes.blocksRaycasts = true;
 			canvasAlertes.interactable = true;
-			(alerteGrilleEditable).SetActive(true);
+			alerteGrilleEditable.SetActive(true);
 		}
 	}
 	
@@ -436,7 +436,7 @@ public class Global : MonoBehaviour
 			canvasAlertes.alpha = 1.0f;
 			canvasAlertes.blocksRaycasts = true;
 			canvasAlertes.interactable = true;
-			(alertePoteauEditable).SetActive(true);
+			alertePoteauEditable.SetActive(true);
 		}
 	}
 	
@@ -579,7 +579,7 @@ public class Global : MonoBehaviour
 				}
 			
 				grille[] tabGrilleHG;
-				tabGrilleHG = (grille[])palissadeHaut.GetComponentsInChildren<grille>();
+				tabGrilleHG = palissadeHaut.GetComponentsInChildren<grille>();
 				foreach(grille scriptGrille in tabGrilleHG){
 					if(scriptGrille.niveau == 1){
 						if(!scriptGrille.bAngle || (scriptGrille.bAngle && bAnglesDansPalissade)){
@@ -597,7 +597,7 @@ public class Global : MonoBehaviour
 				}
 				
 				grille[] tabGrilleBG;
-				tabGrilleBG = (grille[])palissadeBas.GetComponentsInChildren<grille>();
+				tabGrilleBG = palissadeBas.GetComponentsInChildren<grille>();
 				foreach(grille scriptGrille in tabGrilleBG){
 					if(scriptGrille.niveau == 1){
 						if(!scriptGrille.bAngle || (scriptGrille.bAngle && bAnglesDansPalissade)){
@@ -614,7 +614,7 @@ public class Global : MonoBehaviour
 				}		
 				
 				grille[] tabGrilleG;
-				tabGrilleG = (grille[])frontonGauche.GetComponentsInChildren<grille>();
+				tabGrilleG = frontonGauche.GetComponentsInChildren<grille>();
 				foreach(grille scriptGrille in tabGrilleG){
 					if(scriptGrille.niveau == 1){
 						if(scriptGrille.taille == 3){
@@ -631,7 +631,7 @@ public class Global : MonoBehaviour
 				}		
 				
 				grille[] tabGrilleD;
-				tabGrilleD = (grille[])frontonDroite.GetComponentsInChildren<grille>();
+				tabGrilleD = frontonDroite.GetComponentsInChildren<grille>();
 				foreach(grille scriptGrille in tabGrilleD){
 					if(scriptGrille.niveau == 1){
 						if(scriptGrille.taille == 3){
@@ -945,8 +945,8 @@ public class Global : MonoBehaviour
 	{
         Camera[] myCameras = new Camera[5];
         myCameras[0] = cameraUI.GetComponent<Camera>();
-        myCameras[1] = frontonGauche.butFronton.GetComponentsInChildren<Camera>(true)[0] as Camera;
-        myCameras[2] = frontonDroite.butFronton.GetComponentsInChildren<Camera>(true)[0] as Camera;
+        myCameras[1] = frontonGauche.butFronton.GetComponentsInChildren<Camera>(true)[0];
+        myCameras[2] = frontonDroite.butFronton.GetComponentsInChildren<Camera>(true)[0];
 		return myCameras;    
 	}
 	
@@ -995,7 +995,7 @@ public class Global : MonoBehaviour
 		if(bAffiche){
 			largeurButBresilienGauche = 102;
 			Transform panelGauche = ToggleButBrGauche0.transform.parent;
-			Toggle[] tGauche = (Toggle[])panelGauche.GetComponentsInChildren<Toggle>();
+			Toggle[] tGauche = panelGauche.GetComponentsInChildren<Toggle>();
 			Toggle.ToggleEvent[] teG = new Toggle.ToggleEvent[tGauche.Length];
 			for(int i=0; i<tGauche.Length; i++){
 				teG.SetValue(tGauche[i].onValueChanged, i);
@@ -1013,7 +1013,7 @@ public class Global : MonoBehaviour
 		if(bAffiche){
 			largeurButBresilienDroite = 102;
 			Transform panelDroite = ToggleButBrDroite0.transform.parent;
-			Toggle[] tDroite = (Toggle[])panelDroite.GetComponentsInChildren<Toggle>();
+			Toggle[] tDroite = panelDroite.GetComponentsInChildren<Toggle>();
 			Toggle.ToggleEvent[] teD = new Toggle.ToggleEvent[tDroite.Length];
 			for(int i=0; i<tDroite.Length; i++){
 				teD.SetValue(tDroite[i].onValueChanged, i);
