@@ -344,28 +344,28 @@ public class grille : MonoBehaviour {
         else
         {
             Transform t2 = null;
-            GameObject palissade;
+            GameObject autreBord;
             switch (palissadeFronton)
             {
                 case 0:
-                    palissade = GameObject.Find("FrontonGauche");
-                    t = GetFirstLastAutreBord(palissade, 1);
-                    t2 = GetFirstLastAutreBord(palissade, 2);
+                    autreBord = GameObject.Find("FrontonGauche");
+                    t = GetFirstLastAutreBord(autreBord, 1);
+                    t2 = GetFirstLastAutreBord(autreBord, 2);
                     break;
                 case 1:
-                    palissade = GameObject.Find("FrontonGauche");
-                    t = GetFirstLastAutreBord(palissade, -1);
-                    t2 = GetFirstLastAutreBord(palissade, -2);
+                    autreBord = GameObject.Find("FrontonGauche");
+                    t = GetFirstLastAutreBord(autreBord, -1);
+                    t2 = GetFirstLastAutreBord(autreBord, -2);
                     break;
                 case 2:
-                    palissade = GameObject.Find("PalissadeHaut");
-                    t = GetFirstLastAutreBord(palissade, 1);
-                    t2 = GetFirstLastAutreBord(palissade, 2);
+                    autreBord = GameObject.Find("PalissadeHaut");
+                    t = GetFirstLastAutreBord(autreBord, 1);
+                    t2 = GetFirstLastAutreBord(autreBord, 2);
                     break;
                 case 3:
-                    palissade = GameObject.Find("PalissadeHaut");
-                    t = GetFirstLastAutreBord(palissade, -1);
-                    t2 = GetFirstLastAutreBord(palissade, -2);
+                    autreBord = GameObject.Find("PalissadeHaut");
+                    t = GetFirstLastAutreBord(autreBord, -1);
+                    t2 = GetFirstLastAutreBord(autreBord, -2);
 
                     break;
                 default:
@@ -474,28 +474,28 @@ public class grille : MonoBehaviour {
         else
         {
             Transform t2 = null;
-            GameObject palissade;
+            GameObject autreBord;
             switch (palissadeFronton)
             {
                 case 0:
-                    palissade = GameObject.Find("FrontonDroite");
-                    t = GetFirstLastAutreBord(palissade, 1);
-                    t2 = GetFirstLastAutreBord(palissade, 2);
+                    autreBord = GameObject.Find("FrontonDroite");
+                    t = GetFirstLastAutreBord(autreBord, 1);
+                    t2 = GetFirstLastAutreBord(autreBord, 2);
                     break;
                 case 1:
-                    palissade = GameObject.Find("FrontonDroite");
-                    t = GetFirstLastAutreBord(palissade, -1);
-                    t2 = GetFirstLastAutreBord(palissade, -2);
+                    autreBord = GameObject.Find("FrontonDroite");
+                    t = GetFirstLastAutreBord(autreBord, -1);
+                    t2 = GetFirstLastAutreBord(autreBord, -2);
                     break;
                 case 2:
-                    palissade = GameObject.Find("palissadeBas");
-                    t = GetFirstLastAutreBord(palissade, 1);
-                    t2 = GetFirstLastAutreBord(palissade, 2);
+                    autreBord = GameObject.Find("palissadeBas");
+                    t = GetFirstLastAutreBord(autreBord, 1);
+                    t2 = GetFirstLastAutreBord(autreBord, 2);
                     break;
                 case 3:
-                    palissade = GameObject.Find("palissadeBas");
-                    t = GetFirstLastAutreBord(palissade, -1);
-                    t2 = GetFirstLastAutreBord(palissade, -2);
+                    autreBord = GameObject.Find("palissadeBas");
+                    t = GetFirstLastAutreBord(autreBord, -1);
+                    t2 = GetFirstLastAutreBord(autreBord, -2);
                     break;
                 default:
                     break;

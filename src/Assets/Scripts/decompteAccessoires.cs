@@ -68,7 +68,7 @@ public class decompteAccessoires : MonoBehaviour
 	int hauteurMinimumPalissadeHaut = 3;
 	int hauteurMinimumPalissadeBas = 3;
 	int hauteurMinimumFrontonGauche = 3;
-	int hauteurMinimumFrontoneDroite = 3;
+	int hauteurMinimumFrontonDroite = 3;
 	
 	int taillePoteauVolleyHaut = 2;
 	int taillePoteauVolleyBas = 2;
@@ -172,7 +172,7 @@ public class decompteAccessoires : MonoBehaviour
 		this.hauteurMinimumPalissadeHaut = 3;
 		this.hauteurMinimumPalissadeBas = 3;
 		this.hauteurMinimumFrontonGauche = 3;
-		this.hauteurMinimumFrontoneDroite = 3;
+		this.hauteurMinimumFrontonDroite = 3;
 		
 		this.taillePoteauVolleyHaut = 2;
 		this.taillePoteauVolleyBas = 2;
@@ -288,8 +288,8 @@ public class decompteAccessoires : MonoBehaviour
 							}
 							break;
 						case 3:
-							if (scriptGrille.taille < this.hauteurMinimumFrontoneDroite) {
-								this.hauteurMinimumFrontoneDroite = scriptGrille.taille;
+							if (scriptGrille.taille < this.hauteurMinimumFrontonDroite) {
+								this.hauteurMinimumFrontonDroite = scriptGrille.taille;
 							}
 							break;
 					
@@ -764,7 +764,7 @@ public class decompteAccessoires : MonoBehaviour
 			}
 			this.indicesEntretoisesPalissadeDroite.Sort ();
 			this.ajouteEntretoise (this.indicesEntretoisesPalissadeDroite);
-			this.calculeSurfaceFilet (this.indicesEntretoisesPalissadeDroite, this.hauteurMinimumFrontoneDroite, Global.hauteurPareBallonDefaut3, 3);
+			this.calculeSurfaceFilet (this.indicesEntretoisesPalissadeDroite, this.hauteurMinimumFrontonDroite, Global.hauteurPareBallonDefaut3, 3);
 		}
 	}
 

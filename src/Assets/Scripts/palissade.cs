@@ -767,15 +767,15 @@ public class palissade : MonoBehaviour {
 						
 						grille[] listeGrilleButBr = monPrefab.GetComponentsInChildren<grille>(true);
 						
-						foreach (grille listedesgrilles in listeGrilleButBr) {
-							listedesgrilles.bCombineBresilien=true;
+						foreach (grille grilleButBr in listeGrilleButBr) {
+							grilleButBr.bCombineBresilien=true;
 						}
 						
 						poteau[] tabPoteauBrSurBut = monPrefab.GetComponentsInChildren<poteau>(true);
 						
 						int indicePoteau=0;
-						foreach (poteau echange in tabPoteauBrSurBut) {
-							echange.indice = indicePoteau==0?i-1:i+3;
+						foreach (poteau poteauButBr in tabPoteauBrSurBut) {
+							poteauButBr.indice = indicePoteau==0?i-1:i+3;
 							indicePoteau++;
 						}
 						
@@ -800,8 +800,8 @@ public class palissade : MonoBehaviour {
 						poteau[] tabPoteauBrSurBut = monPrefab.GetComponentsInChildren<poteau>(true);
 						
 						int indicePoteau=0;
-						foreach (poteau echange in tabPoteauBrSurBut) {
-							echange.indice = indicePoteau==0?i-1:i+3;
+						foreach (poteau poteauButBr in tabPoteauBrSurBut) {
+							poteauButBr.indice = indicePoteau==0?i-1:i+3;
 							indicePoteau++;
 						}
 						
@@ -812,8 +812,8 @@ public class palissade : MonoBehaviour {
 						
 						grille[] listeGrilleButBr = monPrefab.GetComponentsInChildren<grille>(true);
 						
-						foreach (grille listedesgrilles in listeGrilleButBr) {
-							listedesgrilles.bCombineBresilien=true;
+						foreach (grille grilleButBr in listeGrilleButBr) {
+							grilleButBr.bCombineBresilien=true;
 						}
 						
 						monPrefab.transform.GetChild(0).transform.localPosition = posBase;
@@ -1720,8 +1720,8 @@ public class palissade : MonoBehaviour {
 			maxi=2;
 		}
 		
-		grille[] trouveGille = gameObject.GetComponentsInChildren<grille>();
-		foreach (grille elem in trouveGille) {
+		grille[] trouveGrille = gameObject.GetComponentsInChildren<grille>();
+		foreach (grille elem in trouveGrille) {
 
 			
 			if (elem.indice==indice && !perdu) {
@@ -1927,7 +1927,7 @@ public class palissade : MonoBehaviour {
 			}
 		}
 		if (grilleNext!=0) {
-			inserererGrilleAccessoire(posGrille, grilleNext, indice, tailleAccessoire, monPrefab.GetComponent<accessoires>());
+			insererGrilleAccessoire(posGrille, grilleNext, indice, tailleAccessoire, monPrefab.GetComponent<accessoires>());
 		}
 		nomInterAccessoire = string.Empty;
 		positionInterAccessoire = 0;
@@ -1936,7 +1936,7 @@ public class palissade : MonoBehaviour {
 		frontonRefGauche.majLigne();
 	}
 	
-	private void inserererGrilleAccessoire(Vector3 posGrille, int nextGrille, int indice, int largeurAccessoire, accessoires AccessoireInsere) {
+	private void insererGrilleAccessoire(Vector3 posGrille, int nextGrille, int indice, int largeurAccessoire, accessoires AccessoireInsere) {
 		
 		int positionXoffset = 0;
 		int nouveauIndiceGrille = indice;
@@ -2227,8 +2227,8 @@ public class palissade : MonoBehaviour {
 		
 		if (poteauPerso[0]==1 || poteauPerso[3]==1) {
 			
-			poteau[] toutesLesGrille = gameObject.transform.GetComponentsInChildren<poteau>();
-			foreach (poteau elem in toutesLesGrille) {
+			poteau[] tousLesPoteaux = gameObject.transform.GetComponentsInChildren<poteau>();
+			foreach (poteau elem in tousLesPoteaux) {
 				if (elem.indice == poteauPerso[1]) {
 					
 					if (poteauPerso[0]==1) {
@@ -2273,8 +2273,8 @@ public class palissade : MonoBehaviour {
 		int cleLigne = case50;
 		Transform monElem = null;
 		
-		poteau[] listeGrille = gameObject.GetComponentsInChildren<poteau>();
-		foreach (poteau elem in listeGrille) {
+		poteau[] listePoteaux = gameObject.GetComponentsInChildren<poteau>();
+		foreach (poteau elem in listePoteaux) {
 			if (sens < 0) {
 				if (cleLigne < elem.indice) {
 					monElem = elem.transform;

@@ -22,17 +22,17 @@ public class takeScreenshot : MonoBehaviour {
 	}
 
 	public static string ScreenShotName(int width, int height) {
-		string global = string.Empty;
+		string dossier = string.Empty;
 		if (Global.bAdmin) {
-			global = Environment.GetFolderPath (Environment.SpecialFolder.MyPictures) + "/FreeSport-3D/";
-			if (!Directory.Exists (global)) {
-				Directory.CreateDirectory (global);
+			dossier = Environment.GetFolderPath (Environment.SpecialFolder.MyPictures) + "/FreeSport-3D/";
+			if (!Directory.Exists (dossier)) {
+				Directory.CreateDirectory (dossier);
 			}
 		} else {
-			global = string.Empty;
+			dossier = string.Empty;
 		}
 		return string.Format ("{0}{1}-+{2}{3}--{4}--a--{5}h{6}mn{7}s.png", 
-			global,
+			dossier,
 			accueil.CodePostal,
 			accueil.international,
 			accueil.telephone,

@@ -12,9 +12,9 @@ public class OpenCloseMenus : MonoBehaviour {
 
 	}
 	
-	public void lancerAnim (bool toto)
+	public void lancerAnim (bool bOuvrir)
 	{
-		if (toto) {
+		if (bOuvrir) {
 			GetComponent<Animation> ().Play ("AnimMenusDeroulants");
 
 		} else {
@@ -23,7 +23,7 @@ public class OpenCloseMenus : MonoBehaviour {
 
 		if (canvasRaycast != null) 
 		{
-			canvasRaycast.blocksRaycasts = toto;
+			canvasRaycast.blocksRaycasts = bOuvrir;
 		}
 
 	}

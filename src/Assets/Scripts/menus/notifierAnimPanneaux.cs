@@ -3,9 +3,9 @@ using UnityEngine;
 public class notifierAnimPanneaux : MonoBehaviour
 {
 
-	public void lancerAnim(bool toto){
+	public void lancerAnim(bool bEtat){
 
-		if(!toto)
+		if(!bEtat)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion1-off");
 					}else{
@@ -15,9 +15,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 
 		}
 
-	public void lancerAnimAutres(bool toto){
+	public void lancerAnimAutres(bool bEtat){
 
-		if(toto)
+		if(bEtat)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion2-on");
 		}else{
@@ -27,9 +27,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 
 	}
 
-	public void lancerAnimOff(bool toto)
+	public void lancerAnimOff(bool bEtat)
 	{
-		if(toto)
+		if(bEtat)
 		{
 				gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-1-off");
 		}else
@@ -38,14 +38,14 @@ public class notifierAnimPanneaux : MonoBehaviour
 		}
 	}
 
-	public void masquerEtape2(bool toto)
+	public void masquerEtape2(bool bMasquer)
 	{
 
 		gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-retour");
 
 		gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-masquer");
 
-		if(!toto)
+		if(!bMasquer)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-retour");
 					}else{
@@ -53,9 +53,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		}
 		}
 
-	public void lancerAnimOff2(bool toto)
+	public void lancerAnimOff2(bool bEtat)
 	{
-		if(toto)
+		if(bEtat)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-2-off");
 		}else
@@ -64,9 +64,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		}
 	}
 
-	public void lancerAnim3(bool toto){
+	public void lancerAnim3(bool bEtat){
 
-		if(toto)
+		if(bEtat)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion3-on");
 		}else{
@@ -76,9 +76,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 
 	}
 
-	public void ouvrirPanneau11(bool toto)
+	public void ouvrirPanneau11(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-1");
 		}
@@ -89,9 +89,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 
 	}
 
-	public void ouvrirPanneau12(bool toto)
+	public void ouvrirPanneau12(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-2");
 		}
@@ -102,9 +102,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau13(bool toto)
+	public void ouvrirPanneau13(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-3");
 		}
@@ -115,9 +115,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau21(bool toto)
+	public void ouvrirPanneau21(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP2-1");
 		}
@@ -128,9 +128,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau31(bool toto)
+	public void ouvrirPanneau31(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-1");
 		}
@@ -141,9 +141,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau41(bool toto)
+	public void ouvrirPanneau41(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP4-1");
 		}
@@ -154,9 +154,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau51(bool toto)
+	public void ouvrirPanneau51(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP5-1");
 		}
@@ -167,9 +167,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau61(bool toto)
+	public void ouvrirPanneau61(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP6-1");
 		}
@@ -180,9 +180,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau71(bool toto)
+	public void ouvrirPanneau71(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP7-1");
 		}
@@ -193,9 +193,9 @@ public class notifierAnimPanneaux : MonoBehaviour
 		
 	}
 
-	public void ouvrirPanneau33(bool toto)
+	public void ouvrirPanneau33(bool bOuvrir)
 	{
-		if(toto)
+		if(bOuvrir)
 		{
 			gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-3");
 		}
